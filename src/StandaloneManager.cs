@@ -526,6 +526,14 @@ public class StandaloneManager : MonoBehaviour
 		} else if(showingAdsIndex == 2) {
 			SendDralatroLogAds((goldReward_p == 0) ? "main" : "double" , "l");
 		}
+
+		if(showingAdsIndex == 0) {
+			Advertisement.Show(UNITYADS_REWARD_ZONE_ID, _showOptions);
+		} else if(showingAdsIndex == 1) {
+			AdColony.ShowV4VC(false, ADCOLONY_REWARD_ZONE_ID);
+		} else if(showingAdsIndex == 2) {
+			AppLovin.ShowRewardedInterstitial();
+		}
 	}
 
 	private void DoAdReward() {
@@ -905,6 +913,7 @@ public class StandaloneManager : MonoBehaviour
 	
 	public void ClearStage(int stageNum_p, int clearGrade_p) {
 		bool isFirstClear = IsFirstClear(stageNum_p, clearGrade_p);
+		GAME_DATA.isFirstClear = isFirstClear;
 		bool isNew = IsNewGradeClear(stageNum_p, clearGrade_p);
 
 		int oldTotalStar = GAME_DATA.getTotalStar();
@@ -1185,6 +1194,10 @@ public class StandaloneManager : MonoBehaviour
 
 	public void Finish(int stageNum, string stageType, Dictionary<string,string> playResult, Dictionary<string,string> playDatas) {
 
+		if (stageType == "STORY") {
+			ClearStage(stageNum, int.Parse(playResult["RATING"]));
+		}
+
 		GAME_DATA.setLockInfoAndRateAndExtraStageData(headStage, headStageInfo , stageRating, null);
 
 		if (stageType == "STORY") { // 스토리
@@ -1293,7 +1306,7 @@ public class StandaloneManager : MonoBehaviour
 	}
 
 	public bool IsRemovedAds() {
-		return (Unity.Lang.Utils.GetInt("REMOVE_ADS", 0) != 0);
+		return ObscuredPrefs.GetBool("REMOVE_ADS");
 	}
 
 	public void SetRemoveAds() {
