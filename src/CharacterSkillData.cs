@@ -1,0 +1,6 @@
+public class CharacterSkillData
+{
+	public string infoText;
+
+	public string GetInfoText() { return infoText; }
+}

@@ -1,0 +1,3 @@
+public class GameUserGroup {
+	public GameUser[] gameUserArr;
+}

@@ -1,0 +1,8 @@
+public class MissionData
+{
+	public enum TYPE { SCORE }
+
+	public string missionId;
+	public TYPE clearType;
+	public int clearValue;
+}

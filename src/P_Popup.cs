@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+// Server popup; every field is a string, like P_Event.
+public class P_Popup
+{
+	public Dictionary<string,string> options;
+	public string eventId;
+	public string eventVal;
+	public string actionType;
+	public string actionData;
+}

@@ -1,0 +1,4 @@
+public class PetRenderObject {
+	public int addedOrder;
+	public PetAnimation petAnim;
+}

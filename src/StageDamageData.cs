@@ -1,0 +1,4 @@
+// Per-stage damage settings; the stage data holds none yet.
+public class StageDamageData
+{
+}

@@ -1,0 +1,121 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Stage-select scene: builds the map of the current area, hides the loading screen and, on return
+/// from a stage, opens the result panel.
+/// </summary>
+public class StageSelectSceneManager : MonoBehaviour
+{
+	public static StageSelectSceneManager instance;
+
+	public FixedUIManager		fixedUIManager;
+	public SubPanelsManager		subPanelManager;
+	public StageSlotManager		stageSlotManager;
+
+	public UISprite		sprBg;
+	public Transform	mapRoot;
+	public Transform	charMarker;
+
+	public string PanelStageClearOption = "CLOSE";
+	public bool bRefreshingSceneDoing = false;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void Start()
+	{
+		InitWorldArea();
+		InitMapAndBgAndStages();
+		fixedUIManager.Refresh();
+		UILoadingProgressGameStart.SetActive(false);
+
+		if(GAME_DATA.bLoadStageSelectSceneFromStageManager)
+		{
+			GAME_DATA.bLoadStageSelectSceneFromStageManager = false;
+			StartCoroutine(ShowResultPanel());
+		}
+	}
+
+	/// <summary>
+	/// Waits a frame so SubPanelsManager.Start has hidden its panels before the result shows.
+	/// </summary>
+	IEnumerator ShowResultPanel()
+	{
+		yield return null;
+
+		PlayerInfo.lastPlayGrade = int.Parse(GAME_DATA.stageResult["RATING"]);
+		if(GAME_DATA.lastStageType == "BONUS")
+		{
+			SubPanelBonusSuccess.GetInstace().Init();
+			SubPanelBonusSuccess.GetInstace().ShowPanel();
+		}
+		else if(PlayerInfo.lastPlayGrade > 0)
+		{
+			SubPanelStageSuccess.GetInstace().Init(GAME_DATA.lastStage, GAME_DATA.lastStageType);
+			SubPanelStageSuccess.GetInstace().ShowPanel();
+		}
+		else
+		{
+			SubPanelStageFail.GetInstace().Init(GAME_DATA.lastStageType);
+			SubPanelStageFail.GetInstace().ShowPanel();
+		}
+	}
+
+	public int GetLastStageNumInThisArea()
+	{
+		return (GAME_DATA.nCurrentAreaInWorldMap + 1) * GAME_DATA.MAX_SLOT_PER_WORLD;
+	}
+
+	/// <summary>
+	/// The shown area is the one holding the focused stage.
+	/// </summary>
+	public void InitWorldArea()
+	{
+		GAME_DATA.nCurrentAreaInWorldMap = System.Math.Min((GAME_DATA.focusedStage - 1) / GAME_DATA.MAX_SLOT_PER_WORLD, GAME_DATA.MAX_WORLD - 1);
+	}
+
+	public void InitMapAndBgAndStages()
+	{
+		bRefreshingSceneDoing = true;
+
+		sprBg.spriteName = "bg_area" + (GAME_DATA.nCurrentAreaInWorldMap + 1);
+		stageSlotManager.InitNormalStageSlots();
+		stageSlotManager.NormalStagesInitCoroutine();
+		stageSlotManager.InitAreaRoads();
+		refreshCharacterLocation();
+		InitScrollPos();
+
+		bRefreshingSceneDoing = false;
+	}
+
+	public void refreshCharacterLocation()
+	{
+		charMarker.position = stageSlotManager.getStageSlot(GAME_DATA.focusedStage).transform.position;
+	}
+
+	/// <summary>
+	/// Scrolls the map so the focused slot is at the centre.
+	/// </summary>
+	public void InitScrollPos()
+	{
+		mapRoot.localPosition = new Vector3(-stageSlotManager.getStageSlot(GAME_DATA.focusedStage).transform.localPosition.x, 0f, 0f);
+	}
+
+	/// <summary>
+	/// A second boast is possible when some friend's head stage is the stage just played.
+	/// </summary>
+	public bool IsEnableResultBoast2()
+	{
+		if(GAME_DATA.appFriendDic != null)
+		{
+			foreach(GameUser kFriendUser in GAME_DATA.appFriendDic.Values)
+			{
+				if(kFriendUser.headStg == GAME_DATA.lastStage) return true;
+			}
+		}
+		return false;
+	}
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// Only hidden by SubPanelsManager; nothing opens it.
+/// </summary>
+public class SubPanelEvent : SubPanelBasic
+{
+	static SubPanelEvent instance = null;
+
+	public static void Hide()
+	{
+		if(instance == null) return;
+		instance.HidePanel();
+	}
+
+	public override void DoBeforeShow()
+	{
+	}
+
+	public override void DoAfterHide()
+	{
+	}
+}

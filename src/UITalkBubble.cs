@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UITalkBubble : MonoBehaviour
+{
+	public GameObject touchBubble;
+
+	public void EndTalk()
+	{
+		gameObject.SetActive( false );
+	}
+}

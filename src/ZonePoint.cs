@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ZonePoint : MonoBehaviour
+{
+	public bool isRightDirection = true;
+}

@@ -1,0 +1,4 @@
+// Stand-in for NGUI (Tasharen) UIRoot: the root of a UI hierarchy (a type only).
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour { }

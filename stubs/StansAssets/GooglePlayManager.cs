@@ -1,0 +1,45 @@
+// Stand-in for Stan's Assets (Android Native) GooglePlayManager: achievements and leaderboards kept in memory.
+// The achievement list is empty unless a test calls TestAddAchievement; LoadAchievements raises
+// ActionAchievementsLoaded (succeeded when connected); unlocks and submitted scores are recorded.
+using System;
+using System.Collections.Generic;
+using SA.Common.Pattern;
+using UnityEngine;
+
+public class GooglePlayManager : Singleton<GooglePlayManager>
+{
+	Action<GooglePlayResult> achievementsLoaded;
+	readonly List<GPAchievement> achievements = new List<GPAchievement>();
+
+	public readonly List<string> UnlockedAchievementIds = new List<string>();
+	public readonly Dictionary<string, long> SubmittedScores = new Dictionary<string, long>();
+
+	public static event Action<GooglePlayResult> ActionAchievementsLoaded { add { Instance.achievementsLoaded += value; } remove { Instance.achievementsLoaded -= value; } }
+
+	public List<GPAchievement> Achievements { get { return achievements; } }
+
+	// No player profile is loaded.
+	public GooglePlayerTemplate player { get { return null; } }
+
+	// Test-only: puts an achievement into the list the game reads.
+	public static void TestAddAchievement(string id, GPAchievementState state) { Instance.achievements.Add(new GPAchievement(id, state)); }
+
+	public void LoadAchievements()
+	{
+		Debug.Log("GooglePlayManager.LoadAchievements");
+		if (achievementsLoaded != null) achievementsLoaded(new GooglePlayResult(GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED));
+	}
+
+	public void UnlockAchievementById(string achievementId)
+	{
+		Debug.Log("GooglePlayManager.UnlockAchievementById " + achievementId);
+		if (!UnlockedAchievementIds.Contains(achievementId)) UnlockedAchievementIds.Add(achievementId);
+		foreach (GPAchievement a in achievements) if (a.Id == achievementId) a.State = GPAchievementState.STATE_UNLOCKED;
+	}
+
+	public void SubmitScore(string leaderboardName, long score)
+	{
+		Debug.Log("GooglePlayManager.SubmitScore " + leaderboardName + " " + score);
+		SubmittedScores[leaderboardName] = score;
+	}
+}
