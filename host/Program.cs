@@ -47,9 +47,9 @@ public static class Program
 		return 0;
 	}
 
-	static void Send(string name_p, string message_p, object value_p)
+	public static void Send(string name_p, string message_p, object value_p)
 	{
-		GameObject go = GameObject.Find(name_p);
+		GameObject go = Engine.ActiveObjects().FirstOrDefault(o => o.name == name_p && Math.Abs(o.transform.position.x) < 2000f);
 		if(go == null) { Console.WriteLine("no active object " + name_p); return; }
 		if(value_p == null) go.SendMessage(message_p, SendMessageOptions.DontRequireReceiver);
 		else go.SendMessage(message_p, value_p, SendMessageOptions.DontRequireReceiver);
@@ -58,7 +58,8 @@ public static class Program
 
 	static void Show()
 	{
-		foreach(GameObject go in Engine.ActiveObjects()) {
+		// a hidden panel is moved far off the screen (SubPanelBasic.HidePanel), so it is not shown
+		foreach(GameObject go in Engine.ActiveObjects().Where(o => Math.Abs(o.transform.position.x) < 2000f)) {
 			UILabel label = go.GetComponent<UILabel>();
 			if(label != null) Console.WriteLine("label " + go.name + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
@@ -67,7 +68,7 @@ public static class Program
 		}
 	}
 
-	static void Call(string arg_p)
+	public static object Call(string arg_p)
 	{
 		string[] w = arg_p.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int dot = w[0].LastIndexOf('.');
@@ -78,5 +79,6 @@ public static class Program
 		object target = method.IsStatic ? null : Engine.FindActive(type).FirstOrDefault();
 		object result = method.Invoke(target, args);
 		if(method.ReturnType != typeof(void)) Console.WriteLine("= " + result);
+		return result;
 	}
 }
