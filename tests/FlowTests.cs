@@ -1,0 +1,181 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+using Xunit;
+
+// From the start to a stage and back, each scene change made by the game's own code.
+public class FlowTests : GameTest
+{
+	static StageSlotObject Slot(int stageNum_p)
+	{
+		return GameObject.Find("Slot" + stageNum_p).GetComponentInChildren<StageSlotObject>();
+	}
+
+	[Fact]
+	public void BootLoadsTheLoadingSceneAfterHalfASecond()
+	{
+		LoadScene("ImmersiveModeScene");
+		Engine.Run(0.45f);
+		Assert.Equal("ImmersiveModeScene", Application.loadedLevelName);
+		Engine.Run(0.1f);
+		Assert.Equal("loading", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TitleShowsTheVersionAndThenTheStartButton()
+	{
+		LoadScene("loading");
+		Engine.Run(1.1f);
+		Assert.False(Loading.instance.btnKakaoLogin.gameObject.activeSelf);
+		Assert.Equal(StandaloneManager.instance.GetVersion(), Loading.instance.lblVersion.text);
+		Engine.Run(0.2f);
+		Assert.True(Loading.instance.btnKakaoLogin.gameObject.activeSelf);
+		Assert.Equal("btn_gamestart", Loading.instance.btnKakaoLogin.GetComponentInChildren<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void StartButtonLoadsTheSaveAndShowsItsStarsOnTheMap()
+	{
+		ObscuredPrefs.SetString("STAGE_RATINGS", "35");
+		ObscuredPrefs.SetInt("HEAD_STAGE", 3);
+		StartToStageSelect();
+
+		Assert.Equal("stageselect", Application.loadedLevelName);
+		Assert.Equal(30, Engine.FindActive(typeof(StageSlotObject)).Length);
+		Assert.Equal("img_star_3", Slot(1).sprStar.spriteName);
+		Assert.Equal("img_star_5", Slot(2).sprStar.spriteName);
+		Assert.Equal("btn_stage_open", Slot(3).sprSlot.spriteName);
+		Assert.Equal("btn_stage_lock", Slot(4).sprSlot.spriteName);
+	}
+
+	[Fact]
+	public void AnOpenSlotOpensTheReadyPanelWhoseStartLoadsTheStage()
+	{
+		StartToStageSelect();
+		Click("Slot1");
+		Assert.True(StageReadySubMenu.instance.gameObject.activeInHierarchy);
+		Assert.Contains("1", StageReadySubMenu.instance.labelTitle.text);
+
+		Click("btnReadyStart");
+		Engine.Run(1f);
+		Assert.Equal("stage0001", Application.loadedLevelName);
+		Assert.Equal(1, UISelectStageSlot.lastSelectedStageNum);
+		Assert.Equal(1, StandaloneManager.instance.GetPlayCount());
+	}
+
+	[Fact]
+	public void StageStartsOnItsTimelineWithTheRunnerAtTheStartZone()
+	{
+		StartToStageSelect();
+		StandaloneManager.instance.OpenStageSlot(1);
+		Click("btnReadyStart");
+		Engine.Run(4f);
+		Assert.False(UIMainGame.instance.pnlTouchToRun.gameObject.activeInHierarchy);
+		Engine.Run(0.4f);
+		Assert.True(Player.instance.IsReady());
+		Assert.True(UIMainGame.instance.pnlTouchToRun.gameObject.activeInHierarchy);
+		Assert.Equal(Player.instance.nowPlayingStage.zoneStart.transform.position.x, Player.instance.transform.position.x, 1);
+		Assert.NotNull(StageManager.instance);
+	}
+
+	[Fact]
+	public void AClearWithSeventyStarsShowsTheSuccessPanelAndSavesTheResult()
+	{
+		StartToStageSelect();
+		PlayStage(1);
+		StageManager.instance.AddGettingStarNum(70);
+		StageManager.instance.SendFinish(true, "STORY");
+		Engine.Run(5f);
+
+		Assert.Equal("stageselect", Application.loadedLevelName);
+		Assert.True(SubPanelStageSuccess.IsOpened());
+		Assert.Equal(3, PlayerInfo.lastPlayGrade);
+		Assert.Equal(3, GAME_DATA.getStageRating(1));
+		Assert.Equal(2, GAME_DATA.headStage);
+		Assert.Equal(150, GAME_DATA.gold);
+
+		// a restart reads the same progress back from the save
+		Engine.Reset();
+		StartToStageSelect();
+		Assert.Equal("img_star_3", Slot(1).sprStar.spriteName);
+		Assert.Equal("btn_stage_open", Slot(2).sprSlot.spriteName);
+		Assert.Equal(150, GAME_DATA.gold);
+	}
+
+	[Fact]
+	public void AFailedRunShowsTheFailPanelSavesNothingAndReplayOpensTheReadyPanel()
+	{
+		StartToStageSelect();
+		PlayStage(1);
+		StageManager.instance.SendFinish(false, "STORY");
+		Engine.Run(5f);
+
+		Assert.True(SubPanelStageFail.IsOpened());
+		Assert.False(SubPanelStageSuccess.IsOpened());
+		Assert.Equal(0, GAME_DATA.getStageRating(1));
+		Assert.Equal(1, GAME_DATA.headStage);
+		Assert.Equal(0, GAME_DATA.gold);
+
+		Click("btnRetry");
+		Engine.Run(1f);
+		Assert.True(StageReadySubMenu.instance.gameObject.activeInHierarchy);
+		Assert.Contains("1", StageReadySubMenu.instance.labelTitle.text);
+	}
+
+	[Fact]
+	public void ClearAllDataAsksFirstThenWipesTheSaveAndReloads()
+	{
+		StartToStageSelect();
+		StandaloneManager.instance.AddGold(500);
+		Click("btnScoreClear");
+		Engine.Run(1f);
+		Assert.Equal(500, GAME_DATA.gold);
+		Assert.True(PlayerPrefs.HasKey(ObscuredPrefs.KeyPrefix + "GOLD"));
+
+		Click("btnOk");
+		Engine.Run(2f);
+		Assert.False(PlayerPrefs.HasKey(ObscuredPrefs.KeyPrefix + "GOLD"));
+		Assert.Equal("stageselect", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EscapeOnTheMapQuits()
+	{
+		StartToStageSelect();
+		TextWriter stdout = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
+		Console.SetOut(stdout);
+		Assert.Contains("Application.Quit", output.ToString());
+	}
+
+	[Fact]
+	public void TheScoreGradeFollowsTheStarThresholds()
+	{
+		StartToStageSelect();
+		PlayStage(1);
+		StageManager sm = StageManager.instance;
+		int[] steps = { 39, 1, 29, 1, 24, 1, 4, 1 };
+		int[] grades = { 1, 2, 2, 3, 3, 4, 4, 5 };
+		for(int i = 0; i < steps.Length; i++) {
+			sm.AddGettingStarNum(steps[i]);
+			Assert.Equal(grades[i], sm.GetScoreGrade());
+		}
+	}
+
+	[Fact]
+	public void CharacterAnimationLoadsWithTwoOrThreeArguments()
+	{
+		LoadScene("loading");
+		Engine.Step();
+		CharacterAnimation two = ResourceManager.GetCharacterAnimation("CHAR1", "CSTM1A");
+		CharacterAnimation three = ResourceManager.GetCharacterAnimation("CHAR1", "CSTM1A", true);
+		Assert.NotNull(two.skelAni);
+		Assert.NotNull(three.skelAni);
+		Assert.NotSame(two, three);
+	}
+}
