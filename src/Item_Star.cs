@@ -37,6 +37,7 @@ public class Item_Star : ItemBase
 	
 	void MSG_Reset()
 	{
+		StopAllCoroutines();
 		SetToStartPosition();
 		SetToStartParentAndPosition();
 		// Reverses the AddGettingStarNum that GettingItem performed.

@@ -134,6 +134,7 @@ public class Player : MonoBehaviour
 		_state = STATE.READY;
 		_startDir = _dir;
 		_deathY = y - 30;
+		UIMainGame.instance.SetLife( _life, _maxLife );
 		UIMainGame.instance.RefreshAll();
 	}
 

@@ -77,6 +77,7 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, r => r.name == methodName); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, r => true); }
 	}
 
 	public class ScriptableObject : Object { }
