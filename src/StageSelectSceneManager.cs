@@ -27,7 +27,7 @@ public class StageSelectSceneManager : MonoBehaviour
 
 	void Start()
 	{
-		InitWorldArea();
+		GAME_DATA.nCurrentAreaInWorldMap = AreaOf(GAME_DATA.focusedStage);
 		InitMapAndBgAndStages();
 		fixedUIManager.Refresh();
 		UILoadingProgressGameStart.SetActive(false);
@@ -70,11 +70,18 @@ public class StageSelectSceneManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The shown area is the one holding the focused stage.
+	/// After an area gate opens: the head stage, unless still locked, gets the focus and its area is shown.
 	/// </summary>
 	public void InitWorldArea()
 	{
-		GAME_DATA.nCurrentAreaInWorldMap = System.Math.Min((GAME_DATA.focusedStage - 1) / GAME_DATA.MAX_SLOT_PER_WORLD, GAME_DATA.MAX_WORLD - 1);
+		if(!GAME_DATA.GetHeadStageLocked()) GAME_DATA.focusedStage = GAME_DATA.headStage;
+		GAME_DATA.nCurrentAreaInWorldMap = AreaOf(GAME_DATA.focusedStage);
+	}
+
+	// The area holding that stage.
+	static int AreaOf(int stage_p)
+	{
+		return System.Math.Min((stage_p - 1) / GAME_DATA.MAX_SLOT_PER_WORLD, GAME_DATA.MAX_WORLD - 1);
 	}
 
 	public void InitMapAndBgAndStages()

@@ -1085,13 +1085,17 @@ public class StandaloneManager : MonoBehaviour
 		subDic.Add("CSTM:CSTM3D", "NAME;해적|PRICE;GOLD:10000|CHAR;CHAR3");
 		subDic.Add("CSTM:CSTM3E", "NAME;팬더|PRICE;GOLD:10000|CHAR;CHAR3");
 		rst.Add("CSTM", subDic);
+
+		subDic = new Dictionary<string, string>();
+		subDic.Add("STAGE:UNLOCK", "NAME;스테이지 열기|PRICE;RUBY:10");
+		rst.Add("STAGE", subDic);
 		
 		return rst;
 	}
 
 	public void OpenStageSlot(int stageNum_p, string echo_p = null) {
 
-		GAME_DATA.stageInfo = null;
+		GAME_DATA.stageInfo = GAME_DATA.headStageInfo;
 
 		string stageTypeCode = string.Empty;
 		const string stageTypeNotation = "STORY";

@@ -6,6 +6,7 @@ using UnityEngine;
 public class SubPanelClearBonus : SubPanelBasic
 {
 	public int eventOpenValue;
+	public ClearBoxItem[] boxes;
 
 	static Object resourceData;
 	static SubPanelClearBonus instance = null;
@@ -20,8 +21,11 @@ public class SubPanelClearBonus : SubPanelBasic
 		return instance;
 	}
 
+	// Box i asks for (i+1)*50 stars; the opened ones are marked received, the reached ones enabled.
 	public override void DoBeforeShow()
 	{
+		for(int i = 0; i < boxes.Length; i++)
+			boxes[i].Init((i + 1) * 50, (i + 1) * 1000, i < eventOpenValue, GAME_DATA.getTotalStar() >= (i + 1) * 50);
 	}
 
 	public override void DoAfterHide()

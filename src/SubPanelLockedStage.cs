@@ -69,8 +69,8 @@ public class SubPanelLockedStage : SubPanelBasic
 	/// </summary>
 	public void	ShowPanel( int _lockedStage )
 	{
-		ShowPanel ();
 		stageNumForUnlock = _lockedStage;
+		ShowPanel ();
 		labelLockedStage.text = stageNumForUnlock.ToString();
 		RefreshLockedStagePanel();
 	}
@@ -215,10 +215,10 @@ public class SubPanelLockedStage : SubPanelBasic
 			
 			int rubyNum = 0;
 			int clockNum = 0;
-			for( int i = 0 ; i < 3; ++i )
+			// Without "KEYS" there is no key to show. Otherwise each of the first three entries must
+			// exist and be at least four characters long, or Substring throws.
+			for( int i = 0 ; i < 3 && friendKeyList[0] != null; ++i )
 			{
-				// Each of the first three entries must exist and be at least four characters long,
-				// or Substring throws.
 				if( friendKeyList[i].Substring(0,4) == "RUBY" )
 				{
 					LockSlot[i].SetActive( false );

@@ -93,7 +93,7 @@ public class SubPanelUnlockEffect : SubPanelBasic
 		StartCoroutine (mapIconScaleUp ());
 		StartCoroutine (BgAlpha ());
 
-		while( bMapIconAlphaDone == false && bMapIconScaleDone == false && bBgAlphaDone == false ) {
+		while( bMapIconAlphaDone == false || bMapIconScaleDone == false || bBgAlphaDone == false ) {
 			yield return new WaitForSeconds ( 0.01f );
 		}
 		

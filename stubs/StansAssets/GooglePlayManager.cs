@@ -1,6 +1,7 @@
 // Stand-in for Stan's Assets (Android Native) GooglePlayManager: achievements and leaderboards kept in memory.
 // The achievement list is empty unless a test calls TestAddAchievement; LoadAchievements raises
-// ActionAchievementsLoaded (succeeded when connected); unlocks and submitted scores are recorded.
+// ActionAchievementsLoaded (succeeded when connected); unlocks and submitted scores are recorded. There is no
+// player profile unless a test sets player.
 using System;
 using System.Collections.Generic;
 using SA.Common.Pattern;
@@ -18,8 +19,8 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
 	public List<GPAchievement> Achievements { get { return achievements; } }
 
-	// No player profile is loaded.
-	public GooglePlayerTemplate player { get { return null; } }
+	// The signed-in player's profile: none unless a test sets one.
+	public GooglePlayerTemplate player;
 
 	// Test-only: puts an achievement into the list the game reads.
 	public static void TestAddAchievement(string id, GPAchievementState state) { Instance.achievements.Add(new GPAchievement(id, state)); }
