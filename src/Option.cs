@@ -10,7 +10,4 @@ public static class Option
 	public static bool GetBgm() { return Get("OPTION_BGM"); }
 	public static bool GetSound() { return Get("OPTION_SOUND"); }
 	public static bool GetHighQuality() { return Get("OPTION_HIGH_QUALITY"); }
-
-	public static void SetBgm(bool on_p) { PlayerPrefs.SetInt("OPTION_BGM", on_p ? 1 : 0); }
-	public static void SetSound(bool on_p) { PlayerPrefs.SetInt("OPTION_SOUND", on_p ? 1 : 0); }
 }

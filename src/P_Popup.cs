@@ -8,4 +8,10 @@ public class P_Popup
 	public string eventVal;
 	public string actionType;
 	public string actionData;
+
+	public string popupType;
+	public string popupSize;
+	public string popupText;
+	public string popupImage;
+	public string popupButton;
 }

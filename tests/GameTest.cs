@@ -16,6 +16,15 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Engine.Reset();
 		Engine.SceneBuilder = Program.BuildScene;
+		// game statics a new process starts anew: the popup and notice queues, the overlays' hide-once flag
+		Static(typeof(UISystemPopup), "popupDatas", new System.Collections.Generic.List<PopupData>());
+		Static(typeof(UISystemNotify), "notifies", new System.Collections.Generic.List<string>());
+		Static(typeof(SystemPopupCreateManager), "_isSetted", false);
+	}
+
+	static void Static(Type type_p, string name_p, object value_p)
+	{
+		type_p.GetField(name_p, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, value_p);
 	}
 
 	public void Dispose()
