@@ -40,15 +40,15 @@ public class PesterShoesListItem : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The buttons are rebuilt every frame only while a request tick is positive, which keeps the
-	/// countdown label current.
+	/// The buttons are rebuilt every frame while a request tick is positive or the timer still shows,
+	/// which keeps the countdown label current and brings the request button back at zero.
 	/// </summary>
 	void Update()
 	{
 		if( gu != null )
 		{
 			var tick = GAME_DATA.getRequestShoeTick(gu.userID);
-			if( tick > 0 )
+			if( tick > 0 || btnTime.activeSelf )
 			{
 				refreshButton();
 			}

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// New stage record popup. Boasting to friends is offered only when there are friends.
-/// </summary>
+// New stage record popup: boast goes to SubPanelBoast, which shows its own "no friend" notice when nobody is listed.
 public class SubPanelStageClear1 : SubPanelBasic
 {
 	public GameObject	btnBoast;
@@ -36,7 +34,6 @@ public class SubPanelStageClear1 : SubPanelBasic
 
 	public override void DoBeforeShow()
 	{
-		btnBoast.SetActive(GAME_DATA.appFriendDic != null && GAME_DATA.appFriendDic.Count > 0);
 		UIEventListener.Get(btnBoast).onClick = OnBoast;
 		UIEventListener.Get(btnClose).onClick = OnClose;
 	}
