@@ -37,10 +37,14 @@ public static class GAME_DATA
 	public static Dictionary<string,Dictionary<string,int>> priceIntDic;
 
 	static MyPetManager _myPetManager;
-	// Built once from C_PetDatas, which SetInitDatas fills.
+	static Dictionary<string,string> _myPetDatas;
+	// Built from C_PetDatas (SetInitDatas fills it), again whenever C_PetDatas is replaced.
 	public static MyPetManager myPetManager {
 		get {
-			if(_myPetManager == null && C_PetDatas != null) _myPetManager = new MyPetManager(C_PetDatas);
+			if(_myPetDatas != C_PetDatas) {
+				_myPetDatas = C_PetDatas;
+				_myPetManager = C_PetDatas == null ? null : new MyPetManager(C_PetDatas);
+			}
 			return _myPetManager;
 		}
 	}
