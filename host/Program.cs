@@ -13,6 +13,7 @@ public static class Program
 	public static void BuildScene(string name_p)
 	{
 		string file = Path.Combine(scenesDir, (name_p.StartsWith("stage") && name_p.Length == 9 && char.IsDigit(name_p[5]) ? "stage" : name_p) + ".json");
+		Console.WriteLine("scene " + name_p);
 		if(File.Exists(file)) Prefab.BuildFile(file);
 		else Debug.LogError("no scene " + name_p);
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 /// <summary>
 /// On the game camera: follows the runner, or moves onto the point SetCameraLockPos gives.
-/// isMoveLock holds the camera where it is.
 /// </summary>
 public class CameraTracker : MonoBehaviour
 {
@@ -10,11 +9,12 @@ public class CameraTracker : MonoBehaviour
 	public static bool isMoveLock;
 	public static bool isMoveLockTarget;
 
+	// How far ahead of the runner the camera looks.
+	const float AHEAD_X = 4;
+
 	static Vector3 _lockPos;
-	static float _multiple = 1;
 
 	public Camera thisCamera;
-	public float aheadX = 4;
 
 	void Awake()
 	{
@@ -24,9 +24,9 @@ public class CameraTracker : MonoBehaviour
 
 	void LateUpdate()
 	{
-		if( isMoveLock || Player.instance == null ) return;
+		if( Player.instance == null ) return;
 
-		Vector3 target = isMoveLockTarget ? _lockPos : Player.instance.transform.position + new Vector3( aheadX * _multiple, 0, 0 );
+		Vector3 target = isMoveLockTarget ? _lockPos : Player.instance.transform.position + new Vector3( AHEAD_X, 0, 0 );
 		transform.position = new Vector3( target.x, target.y, transform.position.z );
 	}
 
@@ -36,11 +36,8 @@ public class CameraTracker : MonoBehaviour
 		isMoveLockTarget = true;
 	}
 
-	/// <summary>
-	/// Scales how far ahead of the runner the camera looks.
-	/// </summary>
+	// Only StageManager calls it, with 1 at stage start: nothing scales the camera.
 	public static void SetCameraMultplie( float multiple_p )
 	{
-		_multiple = multiple_p;
 	}
 }

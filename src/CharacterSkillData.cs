@@ -1,6 +1,4 @@
 public class CharacterSkillData
 {
-	public string infoText;
-
-	public string GetInfoText() { return infoText; }
+	public string GetInfoText() { return null; }
 }

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Trigger box of one hurdle. When the runner's body enters or leaves it, the parent (the hurdle
-/// it belongs to) gets OnEnterFieldCollider/OnExitFieldCollider with this collider's type. Every
-/// enter is paired with one exit, also when the collider is disabled while the runner is inside.
+/// Trigger box of one hurdle: its parent gets OnEnterFieldCollider/OnExitFieldCollider with
+/// hitType, one exit per enter, also when disabled with the runner inside.
 /// </summary>
 public class FieldCollider : MonoBehaviour
 {

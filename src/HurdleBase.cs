@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public class HurdleBase : FieldObject
 {
 	public const string PLAYER_BODYNAME = "PlayerBody";

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The runner. x/y are its feet in world units, moved each frame and applied by RenderPos. It runs
-/// in its facing direction, falls, lands and meets ceilings and walls through the sensors of
-/// PlayerActionManager (built here when the scene gives none).
+/// The runner. x/y are its feet in world units; PlayerActionManager's sensors find terrain.
 /// </summary>
 public class Player : MonoBehaviour
 {
@@ -69,24 +67,17 @@ public class Player : MonoBehaviour
 		x = transform.position.x;
 		y = transform.position.y;
 
-		_pam = GetComponent<PlayerActionManager>();
-		if( _pam == null ) _pam = gameObject.AddComponent<PlayerActionManager>();
-		if( _pam.rayChecker_Top == null || _pam.rayChecker_Top.Length == 0 )
-		{
-			// Feet at the origin, a body 1 wide and 2 tall; each sensor reaches 0.1 past the body.
-			_pam.rayChecker_Top = Ray( 0, 1.9f, 0, 2.1f );
-			_pam.rayChecker_Bottom = Ray( 0, 0.1f, 0, -0.1f );
-			_pam.rayChecker_LeftTop = Ray( -0.4f, 0.6f, -0.6f, 0.6f );
-			_pam.rayChecker_LeftBot = Ray( -0.4f, 0.05f, -0.6f, 0.05f );
-			_pam.rayChecker_RightTop = Ray( 0.4f, 0.6f, 0.6f, 0.6f );
-			_pam.rayChecker_RightBot = Ray( 0.4f, 0.05f, 0.6f, 0.05f );
-		}
-		if( transform.FindChild( HurdleBase.PLAYER_BODYNAME ) == null )
-		{
-			BoxCollider2D body = Child( HurdleBase.PLAYER_BODYNAME, 0, 0 ).AddComponent<BoxCollider2D>();
-			body.size = new Vector2( 1, 2 );
-			body.center = new Vector2( 0, 1 );
-		}
+		// Feet at the origin, a body 1 wide and 2 tall; each sensor reaches 0.1 past the body.
+		_pam = gameObject.AddComponent<PlayerActionManager>();
+		_pam.rayChecker_Top = Ray( 0, 1.9f, 0, 2.1f );
+		_pam.rayChecker_Bottom = Ray( 0, 0.1f, 0, -0.1f );
+		_pam.rayChecker_LeftTop = Ray( -0.4f, 0.6f, -0.6f, 0.6f );
+		_pam.rayChecker_LeftBot = Ray( -0.4f, 0.05f, -0.6f, 0.05f );
+		_pam.rayChecker_RightTop = Ray( 0.4f, 0.6f, 0.6f, 0.6f );
+		_pam.rayChecker_RightBot = Ray( 0.4f, 0.05f, 0.6f, 0.05f );
+		BoxCollider2D body = Child( HurdleBase.PLAYER_BODYNAME, 0, 0 ).AddComponent<BoxCollider2D>();
+		body.size = new Vector2( 1, 2 );
+		body.center = new Vector2( 0, 1 );
 		_pam.Init();
 	}
 

@@ -41,10 +41,9 @@ public class ScrollViewContent : MonoBehaviour {
 		return datas.Count;
 	}
 
-	// The row bound to that data index, or null.
 	public BaseContentItem GetItem(int dataIndex_p)
 	{
-		return dataIndex_p < datas.Count ? items[dataIndex_p] : null;
+		return items[dataIndex_p];
 	}
 
 	void OnStopedList()

@@ -18,7 +18,7 @@ public class StageSelectSceneManager : MonoBehaviour
 	public Transform	charMarker;
 
 	public string PanelStageClearOption = "CLOSE";
-	public bool bRefreshingSceneDoing = false;
+	public bool bRefreshingSceneDoing;
 
 	void Awake()
 	{
@@ -86,16 +86,12 @@ public class StageSelectSceneManager : MonoBehaviour
 
 	public void InitMapAndBgAndStages()
 	{
-		bRefreshingSceneDoing = true;
-
 		sprBg.spriteName = "bg_area" + (GAME_DATA.nCurrentAreaInWorldMap + 1);
 		stageSlotManager.InitNormalStageSlots();
 		stageSlotManager.NormalStagesInitCoroutine();
 		stageSlotManager.InitAreaRoads();
 		refreshCharacterLocation();
 		InitScrollPos();
-
-		bRefreshingSceneDoing = false;
 	}
 
 	public void refreshCharacterLocation()

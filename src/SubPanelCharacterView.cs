@@ -27,12 +27,6 @@ public class SubPanelCharacterView : SubPanelBasic {
 		return instance;
 	}
 
-	public static void Hide()
-	{
-		if(instance == null) return;
-		instance.HidePanel();
-	}
-
 	public void Init(string charID_p)
 	{
 		charID = charID_p;

@@ -1,5 +1,5 @@
 /// <summary>
-/// Only hidden by SubPanelsManager; nothing opens it.
+/// Only hidden by SubPanelsManager, which skips it while it was never created.
 /// </summary>
 public class SubPanelOption : SubPanelBasic
 {
@@ -9,13 +9,5 @@ public class SubPanelOption : SubPanelBasic
 	{
 		if(instance == null) return;
 		instance.HidePanel();
-	}
-
-	public override void DoBeforeShow()
-	{
-	}
-
-	public override void DoAfterHide()
-	{
 	}
 }

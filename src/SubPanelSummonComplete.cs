@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 // Summon result: the egg of the pet's grade cracks and shows the pet; skip shows it at once.
 public class SubPanelSummonComplete : SubPanelBasic {
@@ -21,12 +20,6 @@ public class SubPanelSummonComplete : SubPanelBasic {
 			instance = Instantiate(resourceData) as SubPanelSummonComplete;
 		}
 		return instance;
-	}
-
-	public static void Hide()
-	{
-		if(instance == null) return;
-		instance.HidePanel();
 	}
 
 	public void Init(string uniqueID_p)

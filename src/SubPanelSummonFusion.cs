@@ -27,12 +27,6 @@ public class SubPanelSummonFusion : SubPanelBasic {
 		return instance;
 	}
 
-	public static void Hide()
-	{
-		if(instance == null) return;
-		instance.HidePanel();
-	}
-
 	public void Init(MyPetInfoData target_p)
 	{
 		targetPet = target_p;

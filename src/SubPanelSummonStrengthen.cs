@@ -24,12 +24,6 @@ public class SubPanelSummonStrengthen : SubPanelBasic {
 		return instance;
 	}
 
-	public static void Hide()
-	{
-		if(instance == null) return;
-		instance.HidePanel();
-	}
-
 	public void Init(MyPetInfoData pet_p)
 	{
 		myPid = pet_p;

@@ -12,7 +12,7 @@ public class UIPopupPause : MonoBehaviour
 	public void Open()
 	{
 		gameObject.SetActive( true );
-		if( btnContinue != null ) UIEventListener.Get( btnContinue ).onClick = OnClickContinue;
+		UIEventListener.Get( btnContinue ).onClick = OnClickContinue;
 		Time.timeScale = 0;
 	}
 

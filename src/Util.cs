@@ -57,9 +57,7 @@ public static class Util
 	}
 
 	public static GameObject GetRootObject(GameObject go_p) {
-		Transform t = go_p.transform;
-		while(t.parent != null) t = t.parent;
-		return t.gameObject;
+		return go_p.transform.root.gameObject;
 	}
 
 	public static void GoToRootTransform(GameObject go_p) {
