@@ -10,4 +10,7 @@ public class SubPanelEvent : SubPanelBasic
 		if(instance == null) return;
 		instance.HidePanel();
 	}
+
+	public override void DoBeforeShow() {}
+	public override void DoAfterHide() {}
 }

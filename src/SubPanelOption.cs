@@ -10,4 +10,7 @@ public class SubPanelOption : SubPanelBasic
 		if(instance == null) return;
 		instance.HidePanel();
 	}
+
+	public override void DoBeforeShow() {}
+	public override void DoAfterHide() {}
 }

@@ -1,7 +1,7 @@
 // Stand-in for AdColony 2.x AdColony: configured, but no rewarded (V4VC) ad is ever available.
 using UnityEngine;
 
-public class AdColony : MonoBehaviour
+public class AdColony
 {
 	public delegate void V4VCResultDelegate(bool success, string name, int amount);
 

@@ -14,9 +14,9 @@ namespace UnityEngine.Advertisements
 			initialized = true;
 		}
 
-		public static bool IsReady(string zoneId = null) { return initialized; }
+		public static bool IsReady() { return initialized; }
 
-		public static void Show(string zoneId = null, ShowOptions options = null)
+		public static void Show(string zoneId, ShowOptions options)
 		{
 			Debug.Log("Advertisement.Show " + zoneId);
 			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);

@@ -9,7 +9,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool value) { return value.value; }
-
-		public override string ToString() { return value.ToString(); }
 	}
 }

@@ -8,10 +8,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	{
 		public const string KeyPrefix = "ObscuredPrefs.";
 
-		public static int GetInt(string key) { return PlayerPrefs.HasKey(KeyPrefix + key) ? PlayerPrefs.GetInt(KeyPrefix + key) : 0; }
+		public static int GetInt(string key) { return PlayerPrefs.GetInt(KeyPrefix + key); }
 		public static void SetInt(string key, int value) { PlayerPrefs.SetInt(KeyPrefix + key, value); }
 
-		public static string GetString(string key) { return PlayerPrefs.HasKey(KeyPrefix + key) ? PlayerPrefs.GetString(KeyPrefix + key) ?? "" : ""; }
+		public static string GetString(string key) { return PlayerPrefs.GetString(KeyPrefix + key); }
 		public static void SetString(string key, string value) { PlayerPrefs.SetString(KeyPrefix + key, value); }
 
 		public static bool GetBool(string key) { return GetInt(key) != 0; }

@@ -1,6 +1,7 @@
 // Stand-in for Facebook.MiniJSON Json (bundled with the Facebook SDK): hands on to System.Text.Json. Deserialize
-// gives Dictionary<string, object>, List<object>, long, double, string, bool or null.
+// reads an object of strings (all it is asked to read) into a Dictionary<string, object>.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 
 namespace Facebook.MiniJSON
@@ -11,32 +12,7 @@ namespace Facebook.MiniJSON
 
 		public static object Deserialize(string json)
 		{
-			if (json == null) return null;
-			try { using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement); }
-			catch (JsonException) { return null; }
-		}
-
-		static object Convert(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> dict = new Dictionary<string, object>();
-					foreach (JsonProperty p in e.EnumerateObject()) dict[p.Name] = Convert(p.Value);
-					return dict;
-				case JsonValueKind.Array:
-					List<object> list = new List<object>();
-					foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
-					return list;
-				case JsonValueKind.String: return e.GetString();
-				case JsonValueKind.Number:
-					long l;
-					if (e.TryGetInt64(out l)) return l;
-					return e.GetDouble();
-				case JsonValueKind.True: return true;
-				case JsonValueKind.False: return false;
-				default: return null;
-			}
+			return JsonSerializer.Deserialize<Dictionary<string, string>>(json).ToDictionary(kv => kv.Key, kv => (object)kv.Value);
 		}
 	}
 }

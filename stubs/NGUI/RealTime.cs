@@ -1,7 +1,7 @@
 // Stand-in for NGUI (Tasharen) RealTime: the unscaled time since the previous frame it was read in.
 using UnityEngine;
 
-public class RealTime : MonoBehaviour
+public static class RealTime
 {
 	static float last = -1f, delta;
 

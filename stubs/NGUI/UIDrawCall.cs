@@ -1,7 +1,5 @@
 // Stand-in for NGUI (Tasharen) UIDrawCall: only its Clipping enum is used.
-using UnityEngine;
-
-public class UIDrawCall : MonoBehaviour
+public static class UIDrawCall
 {
 	public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
 }

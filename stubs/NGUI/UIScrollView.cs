@@ -35,8 +35,8 @@ public class UIScrollView : MonoBehaviour
 		get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
 	}
 
-	public virtual bool shouldMoveHorizontally { get { return canMoveHorizontally; } }
-	public virtual bool shouldMoveVertically { get { return canMoveVertically; } }
+	public bool shouldMoveHorizontally { get { return canMoveHorizontally; } }
+	public bool shouldMoveVertically { get { return canMoveVertically; } }
 
 	public Vector3 currentMomentum { get { return mMomentum; } set { mMomentum = value; mShouldMove = true; } }
 

@@ -10,5 +10,5 @@ public class UIWidget : MonoBehaviour
 	public int depth;
 
 	// No art is loaded, so the widget keeps the size it has.
-	public virtual void MakePixelPerfect() { }
+	public void MakePixelPerfect() { }
 }

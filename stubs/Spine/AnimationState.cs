@@ -12,14 +12,13 @@ namespace Spine
 
 		const float Duration = 1f;
 
-		readonly List<TrackEntry> tracks = new List<TrackEntry>();
+		// per track: whether it loops and how long it has played; null when the track is empty
+		readonly List<(bool loop, float time)?> tracks = new List<(bool loop, float time)?>();
 
-		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+		public void SetAnimation(int trackIndex, string animationName, bool loop)
 		{
 			while (tracks.Count <= trackIndex) tracks.Add(null);
-			TrackEntry entry = new TrackEntry(loop);
-			tracks[trackIndex] = entry;
-			return entry;
+			tracks[trackIndex] = (loop, 0f);
 		}
 
 		public void ClearTracks() { tracks.Clear(); }
@@ -29,10 +28,11 @@ namespace Spine
 		{
 			for (int i = 0; i < tracks.Count; i++)
 			{
-				TrackEntry entry = tracks[i];
-				if (entry == null) continue;
-				entry.Time += delta;
-				if (entry.Loop || entry.Time < Duration) continue;
+				if (tracks[i] == null) continue;
+				var (loop, time) = tracks[i].Value;
+				time += delta;
+				tracks[i] = (loop, time);
+				if (loop || time < Duration) continue;
 				tracks[i] = null;
 				if (End != null) End(this, i);
 			}

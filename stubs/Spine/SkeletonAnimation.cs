@@ -1,9 +1,10 @@
-// Stand-in for spine-unity SkeletonAnimation: owns a Spine.AnimationState and advances it every frame by
-// Time.deltaTime * timeScale. Like the real one it needs a Renderer on its object, and adds one on waking.
+// Stand-in for spine-unity SkeletonAnimation (and its base SkeletonRenderer's Reset): owns a Spine.AnimationState
+// and advances it every frame by Time.deltaTime * timeScale. Like the real one it needs a Renderer on its object,
+// and adds one on waking.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-public class SkeletonAnimation : SkeletonRenderer
+public class SkeletonAnimation : MonoBehaviour
 {
 	// Kept outside the fields, so a copy made by Instantiate gets a state of its own.
 	static readonly ConditionalWeakTable<SkeletonAnimation, Spine.AnimationState> states = new ConditionalWeakTable<SkeletonAnimation, Spine.AnimationState>();
@@ -12,7 +13,7 @@ public class SkeletonAnimation : SkeletonRenderer
 
 	public Spine.AnimationState state { get { return states.GetValue(this, _ => new Spine.AnimationState()); } }
 
-	public override void Reset() { state.ClearTracks(); }
+	public void Reset() { state.ClearTracks(); }
 
 	void Awake() { if (GetComponent<Renderer>() == null) gameObject.AddComponent<Renderer>(); }
 

@@ -1,5 +1,6 @@
 // Stand-in for Stan's Assets (Android Native) AndroidNotificationManager and AndroidNotificationBuilder: local
-// notifications are logged and kept in Scheduled (ids count up from 1); nothing is posted.
+// notifications are logged and kept in Scheduled (ids count up from 1); nothing is posted, so title, icon and
+// vibration are not kept.
 using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
@@ -11,11 +12,10 @@ public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 
 	public int GetNextId { get { return ++lastId; } }
 
-	public int ScheduleLocalNotification(AndroidNotificationBuilder builder)
+	public void ScheduleLocalNotification(AndroidNotificationBuilder builder)
 	{
 		Debug.Log("AndroidNotificationManager.ScheduleLocalNotification " + builder.Id + " in " + builder.Time + " s: " + builder.Message);
 		Scheduled.Add(builder);
-		return builder.Id;
 	}
 
 	public void CancelAllLocalNotifications()
@@ -27,15 +27,12 @@ public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 
 public class AndroidNotificationBuilder
 {
-	public AndroidNotificationBuilder(int id, string title, string message, int time) { Id = id; Title = title; Message = message; Time = time; }
+	public AndroidNotificationBuilder(int id, string title, string message, int time) { Id = id; Message = message; Time = time; }
 
 	public int Id { get; private set; }
-	public string Title { get; private set; }
 	public string Message { get; private set; }
 	public int Time { get; private set; }
-	public string IconName { get; private set; }
-	public bool Vibration { get; private set; }
 
-	public void SetIconName(string name) { IconName = name; }
-	public void SetVibration(bool vibrate) { Vibration = vibrate; }
+	public void SetIconName(string name) { }
+	public void SetVibration(bool vibrate) { }
 }

@@ -10,20 +10,19 @@ using UnityEngine;
 public class GooglePlayManager : Singleton<GooglePlayManager>
 {
 	Action<GooglePlayResult> achievementsLoaded;
-	readonly List<GPAchievement> achievements = new List<GPAchievement>();
 
 	public readonly List<string> UnlockedAchievementIds = new List<string>();
 	public readonly Dictionary<string, long> SubmittedScores = new Dictionary<string, long>();
 
 	public static event Action<GooglePlayResult> ActionAchievementsLoaded { add { Instance.achievementsLoaded += value; } remove { Instance.achievementsLoaded -= value; } }
 
-	public List<GPAchievement> Achievements { get { return achievements; } }
+	public List<GPAchievement> Achievements { get; } = new List<GPAchievement>();
 
 	// The signed-in player's profile: none unless a test sets one.
 	public GooglePlayerTemplate player;
 
 	// Test-only: puts an achievement into the list the game reads.
-	public static void TestAddAchievement(string id, GPAchievementState state) { Instance.achievements.Add(new GPAchievement(id, state)); }
+	public static void TestAddAchievement(string id, GPAchievementState state) { Instance.Achievements.Add(new GPAchievement(id, state)); }
 
 	public void LoadAchievements()
 	{
@@ -35,7 +34,7 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 	{
 		Debug.Log("GooglePlayManager.UnlockAchievementById " + achievementId);
 		if (!UnlockedAchievementIds.Contains(achievementId)) UnlockedAchievementIds.Add(achievementId);
-		foreach (GPAchievement a in achievements) if (a.Id == achievementId) a.State = GPAchievementState.STATE_UNLOCKED;
+		foreach (GPAchievement a in Achievements) if (a.Id == achievementId) a.State = GPAchievementState.STATE_UNLOCKED;
 	}
 
 	public void SubmitScore(string leaderboardName, long score)

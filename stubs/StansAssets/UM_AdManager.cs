@@ -10,11 +10,12 @@ public static class UM_AdManager
 	internal class UM_AdManagerService : Singleton<UM_AdManagerService>
 	{
 		public bool inited;
-		public Action loaded, loadFail, closed;
+		public Action loaded, closed;
 	}
 
 	public static event Action OnInterstitialLoaded { add { UM_AdManagerService.Instance.loaded += value; } remove { UM_AdManagerService.Instance.loaded -= value; } }
-	public static event Action OnInterstitialLoadFail { add { UM_AdManagerService.Instance.loadFail += value; } remove { UM_AdManagerService.Instance.loadFail -= value; } }
+	// Loading never fails, so its handlers are not kept.
+	public static event Action OnInterstitialLoadFail { add { } remove { } }
 	public static event Action OnInterstitialClosed { add { UM_AdManagerService.Instance.closed += value; } remove { UM_AdManagerService.Instance.closed -= value; } }
 
 	public static bool IsInited { get { return UM_AdManagerService.Instance.inited; } }
@@ -22,7 +23,7 @@ public static class UM_AdManager
 	public static void ResetActions()
 	{
 		UM_AdManagerService s = UM_AdManagerService.Instance;
-		s.loaded = s.loadFail = s.closed = null;
+		s.loaded = s.closed = null;
 	}
 
 	public static void Init() { Debug.Log("UM_AdManager.Init"); UM_AdManagerService.Instance.inited = true; }

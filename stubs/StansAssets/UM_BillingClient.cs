@@ -1,11 +1,12 @@
-// Stand-in for the store behind Stan's Assets (Ultimate Mobile) UM_InAppClient: never connects or pays by itself
-// (see UM_InAppPurchaseManager). It lives on a service object, so Engine.Reset clears its state and handlers.
+// Stand-in for Stan's Assets (Ultimate Mobile) UM_InAppClient, the billing client (a class here, not an interface):
+// never connects or pays by itself (see UM_InAppPurchaseManager). It lives on a service object, so Engine.Reset
+// clears its state and handlers.
 using System;
 using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
 
-public class UM_BillingClient : Singleton<UM_BillingClient>, UM_InAppClient
+public class UM_BillingClient : Singleton<UM_BillingClient>
 {
 	internal readonly List<UM_InAppProduct> products = new List<UM_InAppProduct>();
 	readonly HashSet<string> paid = new HashSet<string>();

@@ -6,10 +6,11 @@ using UnityEngine;
 
 public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 {
-	Action connected, disconnected;
+	Action connected;
 
 	public static event Action OnPlayerConnected { add { Instance.connected += value; } remove { Instance.connected -= value; } }
-	public static event Action OnPlayerDisconnected { add { Instance.disconnected += value; } remove { Instance.disconnected -= value; } }
+	// The player never disconnects, so its handlers are not kept.
+	public static event Action OnPlayerDisconnected { add { } remove { } }
 
 	public void Connect()
 	{

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 public static class UM_InAppPurchaseManager
 {
-	public static UM_InAppClient Client { get { return UM_BillingClient.Instance; } }
+	public static UM_BillingClient Client { get { return UM_BillingClient.Instance; } }
 
-	public static UM_InAppClient instance { get { return Client; } }
+	public static UM_BillingClient instance { get { return Client; } }
 
 	// The store's products: empty unless a test adds some.
 	public static List<UM_InAppProduct> InAppProducts { get { return UM_BillingClient.Instance.products; } }

@@ -10,13 +10,12 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 40f;
+		const float FrameTime = 1f / 40f;
 		public static Action<string> SceneBuilder;
 		internal static readonly List<Transform> roots = new List<Transform>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<Object> doomed = new List<Object>();
-		static string pendingLevel;
-		static AsyncOperation pendingOp;
+		internal static string pendingLevel;
 		internal static double time, unscaledTime;
 		internal static float deltaTime, timeScale = 1f;
 		internal static int frameCount;
@@ -54,7 +53,7 @@ namespace UnityEngine
 			foreach (var o in Resources.cache.Values) if (o is GameObject g) DestroyTree(g); else if ((object)o != null) o.destroyed = true;
 			Resources.cache.Clear();
 			Physics2D.Clear();
-			pendingLevel = null; pendingOp = null;
+			pendingLevel = null;
 			time = unscaledTime = deltaTime = 0; timeScale = 1f; frameCount = 0;
 			keysNext.Clear(); keysNow.Clear();
 			Application.loadedLevelName = "";
@@ -62,30 +61,30 @@ namespace UnityEngine
 		}
 		public static void PressKey(KeyCode key) { keysNext.Add(key); }
 		public static void Pause(bool paused) {
-			foreach (var t in AllTransforms(false).ToList())
+			foreach (var t in AllTransforms().ToList())
 				foreach (var c in t.gameObject.components.ToList()) if (c is MonoBehaviour && c.awoken) Message(c, "OnApplicationPause", paused);
 		}
 		// active objects in hierarchy order (roots in creation order, children in order, depth first)
-		public static IEnumerable<GameObject> ActiveObjects() { return AllTransforms(false).Select(t => t.gameObject); }
+		public static IEnumerable<GameObject> ActiveObjects() { return AllTransforms().Select(t => t.gameObject); }
 		// enabled components of that type on active objects, in hierarchy order
 		public static Component[] FindActive(Type type) {
-			return AllTransforms(false).SelectMany(t => t.gameObject.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed && c.IsEnabled).ToArray();
+			return AllTransforms().SelectMany(t => t.gameObject.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled)).ToArray();
 		}
 
 		// ---- internals ----
-		internal static IEnumerable<Transform> AllTransforms(bool includeInactive) {
+		// the transforms of active objects
+		internal static IEnumerable<Transform> AllTransforms() {
 			var list = new List<Transform>();
-			foreach (var r in roots.ToList()) Walk(r, includeInactive, list);
+			foreach (var r in roots.ToList()) Walk(r, list);
 			return list;
 		}
-		static void Walk(Transform t, bool inactive, List<Transform> list) {
-			var g = t.gameObject;
-			if (g.destroyed || !(inactive || g.activeSelf)) return;
+		static void Walk(Transform t, List<Transform> list) {
+			if (t.gameObject.destroyed || !t.gameObject.activeSelf) return;
 			list.Add(t);
-			foreach (var c in t.children.ToList()) Walk(c, inactive, list);
+			foreach (var c in t.children.ToList()) Walk(c, list);
 		}
 		static List<MonoBehaviour> Behaviours() {
-			return AllTransforms(false).SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>().Where(Live).ToList();
+			return AllTransforms().SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>().Where(Live).ToList();
 		}
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy; }
 
@@ -98,29 +97,21 @@ namespace UnityEngine
 					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == argc && !x.IsGenericMethodDefinition);
 			return methods[key] = m;
 		}
-		internal static bool Message(Component c, string name, object arg = null, bool withArg = false) {
-			withArg |= arg != null;
-			var m = FindMethod(c.GetType(), name, withArg ? 1 : 0) ?? (withArg ? FindMethod(c.GetType(), name, 0) : null);
-			if (m == null) return false;
-			try {
-				var ps = m.GetParameters().Length == 1 ? new[] { arg } : null;
-				var res = m.Invoke(c, ps);
-				if (res is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
-			} catch (Exception ex) {
-				Debug.LogError((ex is TargetInvocationException ? ex.InnerException : ex).ToString());
-			}
-			return true;
+		// a message with an argument goes to the one-parameter method of that name, one without to the parameterless one
+		internal static void Message(Component c, string name, object arg = null) {
+			var m = FindMethod(c.GetType(), name, arg != null ? 1 : 0);
+			if (m == null) return;
+			try { m.Invoke(c, arg != null ? new[] { arg } : null); }
+			catch (Exception ex) { Debug.LogError((ex is TargetInvocationException ? ex.InnerException : ex).ToString()); }
 		}
-		internal static bool Send(GameObject g, string name, object value) {
-			bool any = false;
-			foreach (var c in g.components.ToList()) if (!c.destroyed) any |= Message(c, name, value, value != null);
-			return any;
+		internal static void Send(GameObject g, string name, object value) {
+			foreach (var c in g.components.ToList()) if (!c.destroyed) Message(c, name, value);
 		}
+		// (no script defines OnEnable, so it is not sent)
 		internal static void Awaken(Component c) {
 			if (c.awoken) return;
 			c.awoken = true;
 			Message(c, "Awake");
-			if (c is Behaviour b && b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) Message(c, "OnEnable");
 		}
 		internal static void ActivationChanged(GameObject g, bool was) {
 			bool now = g.activeInHierarchy;
@@ -129,7 +120,7 @@ namespace UnityEngine
 		static void Activate(GameObject g, bool on) {
 			foreach (var c in g.components.ToList()) {
 				if (c.destroyed) continue;
-				if (on) { if (!c.awoken) Awaken(c); else if (c is Behaviour b && b.enabled) Message(c, "OnEnable"); }
+				if (on) Awaken(c);
 				else if (c.awoken) {
 					if (c is Behaviour b && b.enabled) Message(c, "OnDisable");
 					if (c is MonoBehaviour mb) StopCoroutines(mb, r => true);
@@ -187,41 +178,26 @@ namespace UnityEngine
 			g.destroyed = true;
 		}
 
-		internal static AsyncOperation RequestLevel(string name) {
-			pendingLevel = name;
-			return pendingOp = new AsyncOperation();
-		}
 		static void LoadNow() {
-			string name = pendingLevel; var op = pendingOp;
-			pendingLevel = null; pendingOp = null;
+			string name = pendingLevel;
+			pendingLevel = null;
 			foreach (var t in roots.ToList()) if (!t.gameObject.dontDestroy) DestroyNow(t.gameObject);
 			Application.loadedLevelName = name;
 			SceneBuilder?.Invoke(name);
-			if (op != null) op.isDone = true;
-		}
-
-		internal static Object Instantiate(Object original) {
-			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (original is GameObject || original is Component) return Prefab.Clone(original);
-			if (original is ScriptableObject) return (Object)Activator.CreateInstance(original.GetType());
-			return original;
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-	}
+	// returned by scene loads and UnloadUnusedAssets, which nobody waits on
+	public class AsyncOperation { }
 
-	public sealed class Coroutine : YieldInstruction
+	// A yielded WaitForSeconds waits in scaled time, a Coroutine until it ends; a WWW is done when made.
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly string name;
@@ -232,19 +208,11 @@ namespace UnityEngine
 		internal int lastFrame;
 		internal Coroutine(MonoBehaviour owner, IEnumerator e, string name) { this.owner = owner; this.name = name; stack.Push(e); }
 		bool Waiting() {
-			switch (wait) {
-				case null: return false;
-				case WaitForSeconds _: return Engine.time < until - 1e-6;
-				case Coroutine c: return !c.done;
-				case WWW w: return !w.isDone;
-				case AsyncOperation a: return !a.isDone;
-				default: return false;
-			}
+			if (wait is WaitForSeconds) return Engine.time < until - 1e-6;
+			return wait is Coroutine c && !c.done;
 		}
 		internal void Advance() {
-			if (done) return;
-			if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
-			if (Waiting()) return;
+			if (done || Waiting()) return;
 			wait = null;
 			lastFrame = Engine.frameCount;
 			while (stack.Count > 0) {

@@ -59,14 +59,12 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		// every caller passes DontRequireReceiver, so a message nobody receives is no error
+		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value); }
 
 		public static GameObject Find(string name) {
-			foreach (var t in Engine.AllTransforms(false)) if (t.gameObject.name == name) return t.gameObject;
+			foreach (var t in Engine.AllTransforms()) if (t.gameObject.name == name) return t.gameObject;
 			return null;
 		}
 	}
@@ -75,16 +73,15 @@ namespace UnityEngine
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform par;
-		Quaternion rot = new Quaternion(0, 0, 0, 1);
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 position {
 			get { return par == null ? localPosition : par.position + localPosition; }
 			set { localPosition = par == null ? value : value - par.position; }
 		}
-		public Quaternion rotation { get { return rot; } set { rot = value; } }
-		public Vector3 eulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value); } }
+		public Quaternion rotation { get; set; } = new Quaternion(0, 0, 0, 1);
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Transform root { get { var t = this; while (t.par != null) t = t.par; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
@@ -112,7 +109,7 @@ namespace UnityEngine
 			return t;
 		}
 		public void Translate(Vector3 translation) { position += translation; }
-		public void Rotate(Vector3 eulerAngles) { rot = rot * Quaternion.Euler(eulerAngles); }
-		public Vector3 TransformDirection(Vector3 direction) { return rot * direction; }
+		public void Rotate(Vector3 eulerAngles) { rotation *= Quaternion.Euler(eulerAngles); }
+		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 	}
 }

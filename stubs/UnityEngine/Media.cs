@@ -16,9 +16,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public string playing { get; private set; }
-		public bool isPlaying { get { return playing != null; } }
-		public bool Play(string animation) { playing = animation; return true; }
+		public bool Play(string animation) { return true; }
 	}
 
 	public class Animator : Behaviour { }
@@ -63,8 +61,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}

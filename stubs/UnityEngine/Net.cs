@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 
@@ -19,11 +18,11 @@ namespace UnityEngine
 	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		public string url { get; private set; }
-		public bool isDone { get; private set; }
+		readonly string url;
+		public bool isDone { get { return true; } }
 		public string error { get; private set; }
 		public string text { get; private set; } = "";
-		public Texture2D texture { get { return new Texture2D(1, 1) { name = url }; } }
+		public Texture2D texture { get { return new Texture2D(1, 1, TextureFormat.RGB24, false) { name = url }; } }
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form) {
 			this.url = url;
@@ -37,7 +36,7 @@ namespace UnityEngine
 				if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 			} catch (Exception e) {
 				error = e.Message; text = "";
-			} finally { isDone = true; }
+			}
 		}
 		static string Map(string url) {
 			if (!Uri.TryCreate(url, UriKind.Absolute, out var u)) return null;
@@ -66,9 +65,7 @@ namespace UnityEngine
 					foreach (var e in doc.RootElement.EnumerateObject()) {
 						var v = e.Value;
 						if (v.ValueKind == JsonValueKind.String) data[e.Name] = v.GetString();
-						else if (v.ValueKind == JsonValueKind.Number) {
-							if (v.TryGetInt32(out int i) && !v.GetRawText().Contains('.')) data[e.Name] = i; else data[e.Name] = (float)v.GetDouble();
-						}
+						else if (v.TryGetInt32(out int i)) data[e.Name] = i;
 					}
 				}
 				return data;
@@ -76,35 +73,14 @@ namespace UnityEngine
 		}
 		static void Write() {
 			var d = Data;
-			using var ms = new MemoryStream();
-			using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = true })) {
-				w.WriteStartObject();
-				foreach (var kv in d) {
-					if (kv.Value is int i) w.WriteNumber(kv.Key, i);
-					else if (kv.Value is float f) { w.WritePropertyName(kv.Key); w.WriteRawValue(FloatText(f)); }
-					else w.WriteString(kv.Key, (string)kv.Value);
-				}
-				w.WriteEndObject();
-			}
-			File.WriteAllBytes(loadedPath, ms.ToArray());
-		}
-		static string FloatText(float f) {
-			string s = f.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
-			return s.Contains('.') || s.Contains('E') ? s : s + ".0";
+			File.WriteAllText(loadedPath, JsonSerializer.Serialize(d, new JsonSerializerOptions { WriteIndented = true }));
 		}
 		static void Set(string key, object v) { Data[key] = v; Write(); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Data.TryGetValue(key, out var v) ? (v is float f ? f : v is int i ? i : defaultValue) : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+		public static int GetInt(string key) { return Data.TryGetValue(key, out var v) && v is int i ? i : 0; }
+		public static string GetString(string key) { return Data.TryGetValue(key, out var v) && v is string s ? s : ""; }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
 		public static void DeleteAll() { Data.Clear(); Write(); }
-		public static void Save() { Write(); }
 	}
 }

@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine (Unity 4 engine API): Object, Component, Behaviour, MonoBehaviour, ScriptableObject,
-// SendMessageOptions. Destroyed objects compare equal to null; lifecycle runs through Engine.
+// Stand-in for UnityEngine (Unity 4 engine API): Object, Component, Behaviour, MonoBehaviour, SendMessageOptions.
+// Destroyed objects compare equal to null; lifecycle runs through Engine.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -29,7 +28,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
+		public static Object Instantiate(Object original) { return Prefab.Clone(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
 		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 		public static void DontDestroyOnLoad(Object target) {
@@ -50,8 +49,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		internal virtual bool IsEnabled { get { return true; } }
 	}
 
 	public class Behaviour : Component
@@ -62,10 +59,9 @@ namespace UnityEngine
 			set {
 				if (isEnabled == value) return;
 				isEnabled = value;
-				if (awoken && go != null && go.activeInHierarchy) Engine.Message(this, value ? "OnEnable" : "OnDisable");
+				if (!value && awoken && go.activeInHierarchy) Engine.Message(this, "OnDisable");
 			}
 		}
-		internal override bool IsEnabled { get { return isEnabled; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -79,6 +75,4 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, r => r.name == methodName); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, r => true); }
 	}
-
-	public class ScriptableObject : Object { }
 }

@@ -28,18 +28,16 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
-		internal virtual bool Box(out Vector2 min, out Vector2 max) { min = max = default(Vector2); return false; }
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 center { get; set; }
 		public Vector2 size { get; set; } = new Vector2(1, 1);
-		internal override bool Box(out Vector2 min, out Vector2 max) {
+		internal void Box(out Vector2 min, out Vector2 max) {
 			Vector2 c = (Vector2)transform.position + center, h = size / 2f;
 			min = new Vector2(c.x - Math.Abs(h.x), c.y - Math.Abs(h.y));
 			max = new Vector2(c.x + Math.Abs(h.x), c.y + Math.Abs(h.y));
-			return true;
 		}
 	}
 
@@ -53,12 +51,10 @@ namespace UnityEngine
 		public void AddTorque(float torque) { angularVelocity += torque; }
 	}
 
+	// only whether something was hit is asked
 	public struct RaycastHit2D
 	{
-		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
-		public float fraction { get; internal set; }
+		internal Collider2D collider;
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -66,9 +62,8 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		// fixed layer indexes: Unity's built-in ones plus the project's
+		// fixed layer indexes of the project's layers
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int> {
-			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
 			{ "terrain", 8 }, { "terrain_moving", 9 },
 		};
 		public static int NameToLayer(string layerName) { return layerName != null && layers.TryGetValue(layerName, out int i) ? i : -1; }
@@ -76,51 +71,46 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		static readonly HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		internal static void Clear() { touching.Clear(); }
-		static List<Collider2D> Active() {
-			return Engine.AllTransforms(false).SelectMany(t => t.gameObject.components).OfType<Collider2D>()
+		static List<BoxCollider2D> Active() {
+			return Engine.AllTransforms().SelectMany(t => t.gameObject.components).OfType<BoxCollider2D>()
 				.Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
 		}
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) {
-			var best = new RaycastHit2D(); float bestT = float.MaxValue;
 			Vector2 d = end - start;
 			foreach (var c in Active()) {
-				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.Box(out var min, out var max)) continue;
-				float t0 = 0, t1 = 1; Vector2 n = Vector2.zero;
-				if (!Slab(start.x, d.x, min.x, max.x, ref t0, ref t1, ref n, new Vector2(-1, 0)) ||
-					!Slab(start.y, d.y, min.y, max.y, ref t0, ref t1, ref n, new Vector2(0, -1))) continue;
-				if (t0 < bestT) {
-					bestT = t0;
-					best = new RaycastHit2D { collider = c, point = start + d * t0, normal = n, fraction = t0 };
-				}
+				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				c.Box(out var min, out var max);
+				float t0 = 0, t1 = 1;
+				if (Slab(start.x, d.x, min.x, max.x, ref t0, ref t1) && Slab(start.y, d.y, min.y, max.y, ref t0, ref t1))
+					return new RaycastHit2D { collider = c };
 			}
-			return best;
+			return new RaycastHit2D();
 		}
-		static bool Slab(float s, float d, float min, float max, ref float t0, ref float t1, ref Vector2 n, Vector2 axisNeg) {
+		// narrows [t0, t1] to the part of the segment within [min, max] on one axis
+		static bool Slab(float s, float d, float min, float max, ref float t0, ref float t1) {
 			if (Math.Abs(d) < 1e-9f) return s >= min && s <= max;
 			float a = (min - s) / d, b = (max - s) / d;
-			Vector2 na = axisNeg;
-			if (a > b) { var t = a; a = b; b = t; na = -axisNeg; }
-			if (a > t0) { t0 = a; n = na; }
-			if (b < t1) t1 = b;
+			t0 = Math.Max(t0, Math.Min(a, b));
+			t1 = Math.Min(t1, Math.Max(a, b));
 			return t0 <= t1;
 		}
-		static bool Overlap(Collider2D a, Collider2D b) {
-			if (!a.Box(out var amin, out var amax) || !b.Box(out var bmin, out var bmax)) return false;
+		static bool Overlap(BoxCollider2D a, BoxCollider2D b) {
+			a.Box(out var amin, out var amax); b.Box(out var bmin, out var bmax);
 			return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y;
 		}
 		internal static void Simulate() {
 			float dt = Time.deltaTime;
-			foreach (var t in Engine.AllTransforms(false).ToList())
+			foreach (var t in Engine.AllTransforms().ToList())
 				foreach (var rb in t.gameObject.components.OfType<Rigidbody2D>().ToList()) {
 					if (rb.destroyed || rb.isKinematic) continue;
 					rb.velocity += new Vector2(0, -9.81f * rb.gravityScale * dt);
-					t.position += (Vector3)(rb.velocity * dt);
+					t.position += new Vector3(rb.velocity.x * dt, rb.velocity.y * dt, 0);
 					if (!rb.fixedAngle && rb.angularVelocity != 0) t.Rotate(new Vector3(0, 0, rb.angularVelocity * dt));
 				}
 			var cols = Active();
-			var now = new HashSet<(Collider2D, Collider2D)>();
+			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++) {
 					var a = cols[i]; var b = cols[j];
@@ -131,7 +121,7 @@ namespace UnityEngine
 			foreach (var p in touching) if (!now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed) Notify(p, "OnTriggerExit2D");
 			touching.Clear(); touching.UnionWith(now);
 		}
-		static void Notify((Collider2D a, Collider2D b) p, string msg) {
+		static void Notify((BoxCollider2D a, BoxCollider2D b) p, string msg) {
 			if (!p.a.destroyed && !p.b.destroyed) Engine.Send(p.a.gameObject, msg, p.b);
 			if (!p.a.destroyed && !p.b.destroyed) Engine.Send(p.b.gameObject, msg, p.a);
 		}

@@ -19,8 +19,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevel(name); }
-		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { Engine.pendingLevel = name; return new AsyncOperation(); }
+		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
