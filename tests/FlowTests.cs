@@ -144,13 +144,8 @@ public class FlowTests : GameTest
 	public void EscapeOnTheMapQuits()
 	{
 		StartToStageSelect();
-		TextWriter stdout = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
 		Engine.PressKey(KeyCode.Escape);
-		Engine.Step();
-		Console.SetOut(stdout);
-		Assert.Contains("Application.Quit", output.ToString());
+		Assert.Contains("Application.Quit", Logged(Engine.Step));
 	}
 
 	[Fact]

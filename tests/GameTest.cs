@@ -41,6 +41,16 @@ public abstract class GameTest : IDisposable
 
 	protected static void Click(string name_p) { Program.Send(name_p, "OnClick", null); }
 
+	// what the program prints while a_p runs
+	protected static string Logged(Action a_p)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try { a_p(); } finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
 	protected static T Active<T>() { return Engine.FindActive(typeof(T)).OfType<T>().FirstOrDefault(); }
 
 	// what a player does from the start: the title, the start button, the stage select map

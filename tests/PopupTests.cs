@@ -34,15 +34,6 @@ public class PopupTests : GameTest, IDisposable
 		Environment.SetEnvironmentVariable("WWW_HOSTS", host_p + "=" + at);
 	}
 
-	static string Logged(Action a_p)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { a_p(); } finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	static string Text() { return UISystemPopup.instance.lblPopupText.text; }
 
 	[Fact]

@@ -67,15 +67,6 @@ public class ServicesTests : GameTest, IDisposable
 		return (Dictionary<string, object>)Json.Deserialize(r.Substring(r.IndexOf("json=") + 5));
 	}
 
-	static string Logged(Action a_p)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { a_p(); } finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	[Fact]
 	public void AchievementsUnlockTheRevealedOnesWhoseConditionHoldsAndScoresGoToTheBoards()
 	{
