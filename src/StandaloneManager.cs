@@ -723,6 +723,8 @@ public class StandaloneManager : MonoBehaviour
 
 
 	public void SetInitDatas() {
+		stageRatings.Clear();
+		costumes.Clear();
 		gold = 0;
 		GAME_DATA.gold = 0;
 		

@@ -44,6 +44,7 @@ public class UISelectStage : MonoBehaviour {
 		
 		// Deletes every PlayerPrefs key, not only scores, then reloads the main scene.
 		PlayerPrefs.DeleteAll();		
+		StandaloneManager.instance.SetInitDatas();
 		ResourceManager.instance.LoadMainScene();
 	}
 	

@@ -127,6 +127,8 @@ public class FlowTests : GameTest
 	[Fact]
 	public void ClearAllDataAsksFirstThenWipesTheSaveAndReloads()
 	{
+		ObscuredPrefs.SetString("STAGE_RATINGS", "3");
+		ObscuredPrefs.SetInt("HEAD_STAGE", 2);
 		StartToStageSelect();
 		StandaloneManager.instance.AddGold(500);
 		Click("btnScoreClear");
@@ -136,8 +138,12 @@ public class FlowTests : GameTest
 
 		Click("btnOk");
 		Engine.Run(2f);
-		Assert.False(PlayerPrefs.HasKey(ObscuredPrefs.KeyPrefix + "GOLD"));
+		Assert.Equal(0, (int)ObscuredPrefs.GetInt("GOLD"));
 		Assert.Equal("stageselect", Application.loadedLevelName);
+		// the map shows the emptied save, not the progress still held in memory
+		Assert.Equal("0", GameObject.Find("labelGold").GetComponent<UILabel>().text);
+		Assert.Equal("img_star_0", Slot(1).sprStar.spriteName);
+		Assert.Equal("btn_stage_lock", Slot(2).sprSlot.spriteName);
 	}
 
 	[Fact]
