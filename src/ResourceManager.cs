@@ -47,6 +47,7 @@ public class ResourceManager : MonoBehaviour
 	public void LoadBgm(string bgmName_p)
 	{
 		AudioSource bgm = StageManager.instance.gameObject.AddComponent<AudioSource>();
+		bgm.clip = Resources.Load("Sounds/" + bgmName_p, typeof(AudioClip)) as AudioClip;
 		StageManager.instance.SetBgm(bgm);
 		StageManager.instance.PlayBGM();
 	}

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
 // System popups, notices, loading overlays, sound and texts, through the prefabs and scenes the game uses.
@@ -215,9 +216,11 @@ public class PopupTests : GameTest, IDisposable
 	[Fact]
 	public void StageMusicFadesInAndOutAndVoicesPlay()
 	{
+		ObscuredPrefs.SetInt("HEAD_STAGE", 25);
 		StartToStageSelect();
 		PlayStage(1);
 		AudioSource bgm = StageManager.instance.GetComponent<AudioSource>();
+		Assert.Contains(bgm.clip.name, new[] { "BGM_01", "BGM_02", "BGM_03" });
 		Assert.Equal(0.5f, bgm.volume);
 		Assert.True(bgm.isPlaying);
 		AudioManager.PlaySound(CharAudioManager.SOUND.JUMP);
@@ -225,6 +228,11 @@ public class PopupTests : GameTest, IDisposable
 		StageManager.instance.ExitFromThisStage();
 		Engine.Run(1.3f);
 		Assert.False(bgm.isPlaying);
+
+		// a stage of the second band plays one of the next three tracks
+		Engine.Run(5f);
+		PlayStage(25);
+		Assert.Contains(StageManager.instance.GetComponent<AudioSource>().clip.name, new[] { "BGM_04", "BGM_05", "BGM_06" });
 	}
 
 	[Fact]
