@@ -37,6 +37,7 @@ public class StageSelectSceneManager : MonoBehaviour
 			GAME_DATA.bLoadStageSelectSceneFromStageManager = false;
 			StartCoroutine(ShowResultPanel());
 		}
+		else StandaloneManager.instance.ShowDralatroAdv();
 	}
 
 	/// <summary>

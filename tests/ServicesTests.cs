@@ -110,18 +110,25 @@ public class ServicesTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void HouseAdOpensEverySecAfterTwoPlaysAndSetsTheAdOrder()
+	public void HouseAdOpensOnTheMapEverySecAfterTwoPlaysAndSetsTheAdOrder()
 	{
 		served = "[URL]http://cdn.publisher.example/ad.png\r\n[LINK]http://cdn.publisher.example/go\r\n[SEC]30\r\n[OPT]DEFAULT:112";
 		Serve("cdn.publisher.example");
 		StartToStageSelect();
-		Assert.False(SM.ShowDralatroAdv());
-		SM.IncreasePlayCount(); SM.IncreasePlayCount();
-		Assert.True(SM.ShowDralatroAdv());
+		Assert.False(UISystemPopup.IsOpenPopup());
+		ObscuredPrefs.SetInt("PLAY_COUNT", 2);
+		Engine.Reset();
+		StartToStageSelect();
+		Assert.True(UISystemPopup.IsOpenPopup());
 		Assert.Contains(requests, r => r.StartsWith("/ad.png"));
-		Assert.False(SM.ShowDralatroAdv());
+		Click("btnCloseX");
+		ResourceManager.instance.LoadMainScene(); // at most once in [SEC] seconds
+		Engine.Run(1f);
+		Assert.False(UISystemPopup.IsOpenPopup());
 		Engine.Run(30f);
-		Assert.True(SM.ShowDralatroAdv());
+		ResourceManager.instance.LoadMainScene();
+		Engine.Run(1f);
+		Assert.True(UISystemPopup.IsOpenPopup());
 		SM.StartAdReward(StandaloneManager.AD_REWARD.GOLD); // [OPT] names only networks that are not ready
 		Assert.Equal(0, GAME_DATA.gold);
 	}
