@@ -84,6 +84,7 @@ public class SubPanelCostumeChange : SubPanelBasic {
 		{
 			StandaloneManager.instance.UseGold(int.Parse(price[1]));
 			StandaloneManager.instance.BuyCostume(code);
+			StageSelectSceneManager.instance.fixedUIManager.Refresh();
 		}
 		Refresh();
 	}

@@ -216,6 +216,7 @@ public class ShopTests : GameTest
 		StandaloneManager.instance.AddGold(12000);
 		Click("CSTM1B");
 		Assert.Equal(2000, GAME_DATA.gold);
+		Assert.Equal("2000", Label("labelGold"));
 		Assert.Equal("", price("CSTM1B"));
 		Assert.Equal("CSTM1A", StandaloneManager.instance.GetNowCostume());
 		Click("CSTM1B");
