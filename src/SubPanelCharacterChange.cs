@@ -37,11 +37,13 @@ public class SubPanelCharacterChange : SubPanelBasic {
 		}
 	}
 
-	// A character picked in the list is kept through its costume.
+	// A character picked in the list is kept through its costume when that costume is owned;
+	// else the costume in use puts its own character back.
 	public override void DoAfterHide()
 	{
 		foreach(CharacterShopListItem item in items) item.releaseKeyEvent();
-		if(!string.IsNullOrEmpty(selectedCharID)) StandaloneManager.instance.SelectCostume(GAME_DATA.GetCostume(selectedCharID));
+		string costume = string.IsNullOrEmpty(selectedCharID) ? null : GAME_DATA.GetCostume(selectedCharID);
+		if(costume != null) StandaloneManager.instance.SelectCostume(StandaloneManager.instance.IsSelectableCostume(costume) ? costume : StandaloneManager.instance.GetNowCostume());
 		selectedCharID = null;
 	}
 

@@ -173,6 +173,14 @@ public class ShopTests : GameTest
 		Assert.True(On("selectedCHAR1") && On("selectCHAR2") && On("selectCHAR3") && !On("buyCHAR2"));
 		Assert.Equal("100", SubPanelCharacterChange.instance.items[0].labelHp.text);
 
+		// a character whose costume is not owned yet is not put in use
+		Click("selectCHAR3");
+		Click("btnCharClose");
+		Assert.Equal("CSTM1A", ObscuredPrefs.GetString("COSTUME"));
+		Assert.Equal("CHAR1", GAME_DATA.gameOptions["USING_CHAR"]);
+
+		StandaloneManager.instance.BuyCostume("CSTM2A");
+		SubPanelCharacterChange.GetInstace().ShowPanel();
 		Click("selectCHAR2");
 		Assert.Equal("CHAR2", GAME_DATA.gameOptions["USING_CHAR"]);
 		Assert.True(On("selectedCHAR2") && On("selectCHAR1") && !On("selectedCHAR1"));
