@@ -1,17 +1,30 @@
-/// <summary>
-/// A character's stats at one level.
-/// </summary>
-public class CharInfoData
-{
-	int level;
+using UnityEngine;
+using System.Collections.Generic;
 
-	public CharInfoData(int level_p)
+// One character of the catalogue prefab "CharInfoDatas" (a child per character). Its HP and SKILL
+// values are placeholders: the code gives none.
+public class CharInfoData : MonoBehaviour {
+
+	public string ID;
+	public int HP;
+	public string SKILL;
+
+	static Dictionary<string, CharInfoData> list;
+
+	// The catalogue by character ID.
+	public static CharInfoData Get(string charID_p)
 	{
-		level = level_p;
+		if(list == null)
+		{
+			list = new Dictionary<string, CharInfoData>();
+			GameObject root = Resources.Load("CharInfoDatas") as GameObject;
+			foreach(CharInfoData data in root.GetComponentsInChildren<CharInfoData>(true)) list[data.ID] = data;
+		}
+		return list[charID_p];
 	}
 
 	public int GetHP()
 	{
-		return 100 + (level - 1) * 10;
+		return HP;
 	}
 }

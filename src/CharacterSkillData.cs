@@ -1,4 +1,8 @@
 public class CharacterSkillData
 {
-	public string GetInfoText() { return null; }
+	string infoText;
+
+	public CharacterSkillData(string infoText_p) { infoText = infoText_p; }
+
+	public string GetInfoText() { return infoText; }
 }

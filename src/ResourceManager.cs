@@ -72,12 +72,12 @@ public class ResourceManager : MonoBehaviour
 
 	public static CharInfoData GetCharInfoData(string charID_p, int level_p)
 	{
-		return new CharInfoData(level_p);
+		return CharInfoData.Get(charID_p);
 	}
 
 	public static CharacterSkillData GetCharSkillData(string charID_p, int level_p)
 	{
-		return new CharacterSkillData();
+		return new CharacterSkillData(CharInfoData.Get(charID_p).SKILL);
 	}
 
 	public static PetAnimation GetPetAnimation(string petID_p)

@@ -171,7 +171,10 @@ public class ShopTests : GameTest
 		StartToStageSelect();
 		SubPanelCharacterChange.GetInstace().ShowPanel();
 		Assert.True(On("selectedCHAR1") && On("selectCHAR2") && On("selectCHAR3") && !On("buyCHAR2"));
-		Assert.Equal("100", SubPanelCharacterChange.instance.items[0].labelHp.text);
+		// each row shows its own character's HP and skill line
+		CharacterShopListItem[] rows = SubPanelCharacterChange.instance.items;
+		Assert.Equal(new[] { "100", "120", "140" }, rows.Select(r => r.labelHp.text));
+		Assert.Equal(3, rows.Select(r => r.labelSkill.text).Where(t => !string.IsNullOrEmpty(t)).Distinct().Count());
 
 		// a character whose costume is not owned yet is not put in use
 		Click("selectCHAR3");
