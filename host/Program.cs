@@ -76,7 +76,8 @@ public static class Program
 		Type type = typeof(StandaloneManager).Assembly.GetType(w[0].Substring(0, dot), true);
 		object[] args = w.Skip(1).Select(a => int.TryParse(a, out int n) ? (object)n : a).ToArray();
 		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance)
-			.First(m => m.Name == w[0].Substring(dot + 1) && m.GetParameters().Length == args.Length);
+			.First(m => m.Name == w[0].Substring(dot + 1) && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+		args = args.Concat(Enumerable.Repeat(Type.Missing, method.GetParameters().Length - args.Length)).ToArray();
 		object target = method.IsStatic ? null : Engine.FindActive(type).FirstOrDefault();
 		object result = method.Invoke(target, args);
 		if(method.ReturnType != typeof(void)) Console.WriteLine("= " + result);

@@ -65,7 +65,7 @@ public abstract class GameTest : IDisposable
 	// from the stage select, the ready panel of that stage and its start button, up to the runner's first touch
 	protected static void PlayStage(int stageNum_p)
 	{
-		StandaloneManager.instance.OpenStageSlot(stageNum_p);
+		Program.Call("StandaloneManager.OpenStageSlot " + stageNum_p); // as the host's `call` does
 		Engine.Step();
 		Click("btnReadyStart");
 		Engine.Run(6f);
