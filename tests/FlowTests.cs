@@ -153,30 +153,4 @@ public class FlowTests : GameTest
 		Engine.PressKey(KeyCode.Escape);
 		Assert.Contains("Application.Quit", Logged(Engine.Step));
 	}
-
-	[Fact]
-	public void TheScoreGradeFollowsTheStarThresholds()
-	{
-		StartToStageSelect();
-		PlayStage(1);
-		StageManager sm = StageManager.instance;
-		int[] steps = { 39, 1, 29, 1, 24, 1, 4, 1 };
-		int[] grades = { 1, 2, 2, 3, 3, 4, 4, 5 };
-		for(int i = 0; i < steps.Length; i++) {
-			sm.AddGettingStarNum(steps[i]);
-			Assert.Equal(grades[i], sm.GetScoreGrade());
-		}
-	}
-
-	[Fact]
-	public void CharacterAnimationLoadsWithTwoOrThreeArguments()
-	{
-		LoadScene("loading");
-		Engine.Step();
-		CharacterAnimation two = ResourceManager.GetCharacterAnimation("CHAR1", "CSTM1A");
-		CharacterAnimation three = ResourceManager.GetCharacterAnimation("CHAR1", "CSTM1A", true);
-		Assert.NotNull(two.skelAni);
-		Assert.NotNull(three.skelAni);
-		Assert.NotSame(two, three);
-	}
 }

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +33,40 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		if(server != null) server.Stop();
+		Environment.SetEnvironmentVariable("WWW_HOSTS", null);
 		Engine.Reset();
 		File.Delete(prefsFile);
 	}
+
+	HttpListener server;
+	protected string served = "";
+	protected int status = 200;
+	protected readonly ConcurrentQueue<string> requests = new ConcurrentQueue<string>();
+
+	// a local web server standing for the named hosts: answers `served` with `status` (a path "/missing..." with 404)
+	// and records "PATH BODY" of each request; it stops with the test
+	protected void Serve(params string[] hosts_p)
+	{
+		TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+		tcp.Start();
+		string at = "127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port;
+		tcp.Stop();
+		HttpListener s = server = new HttpListener();
+		s.Prefixes.Add("http://" + at + "/");
+		s.Start();
+		Task.Run(() => { while(s.IsListening) try {
+			HttpListenerContext c = s.GetContext();
+			requests.Enqueue(c.Request.Url.AbsolutePath + " " + WebUtility.UrlDecode(new StreamReader(c.Request.InputStream).ReadToEnd()));
+			c.Response.StatusCode = c.Request.Url.AbsolutePath.StartsWith("/missing") ? 404 : status;
+			c.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(served));
+			c.Response.Close();
+		} catch(Exception) { } });
+		Environment.SetEnvironmentVariable("WWW_HOSTS", string.Join(",", hosts_p.Select(h => h + "=" + at)));
+	}
+
+	// a panel on the screen: active, and not moved far off it (SubPanelBasic.HidePanel)
+	protected static bool Shown(Component c_p) { return c_p != null && c_p.gameObject.activeInHierarchy && Math.Abs(c_p.transform.position.x) < 2000f; }
 
 	protected static void LoadScene(string name_p)
 	{

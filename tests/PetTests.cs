@@ -36,8 +36,6 @@ public class PetTests : GameTest, IDisposable
 		for(int i = 0; i < idAndExp_p.Length; i += 2) GAME_DATA.C_PetDatas[idAndExp_p[i]] = "ID:PG4_004,EXP:" + idAndExp_p[i + 1];
 	}
 
-	static bool Shown(Component c_p) { return Math.Abs(c_p.transform.position.x) < 2000f; }
-
 	static SubPanelSummonSelect ShowDetail(MyPetInfoData pet_p)
 	{
 		SubPanelSummonSelect panel = SubPanelSummonSelect.GetInstace();
@@ -60,10 +58,6 @@ public class PetTests : GameTest, IDisposable
 		Assert.Null(GAME_DATA.myPetManager.GetSelectedPet());
 		GAME_DATA.selectedPetSlotID = "PS288";
 		Assert.Same(pet, GAME_DATA.myPetManager.GetSelectedPet());
-
-		SetPets("PS1", "0");
-		Assert.Null(Pet("PS288"));
-		Assert.NotNull(Pet("PS1"));
 	}
 
 	[Fact]

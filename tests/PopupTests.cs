@@ -2,39 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
 // System popups, notices, loading overlays, sound and texts, through the prefabs and scenes the game uses.
-public class PopupTests : GameTest, IDisposable
+public class PopupTests : GameTest
 {
-	HttpListener server;
-
-	public new void Dispose()
-	{
-		if(server != null) server.Stop();
-		Environment.SetEnvironmentVariable("WWW_HOSTS", null);
-		base.Dispose();
-	}
-
-	// a local web server answering every request, standing for the named host
-	void Serve(string host_p)
-	{
-		TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-		tcp.Start();
-		string at = "127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port;
-		tcp.Stop();
-		HttpListener s = server = new HttpListener();
-		s.Prefixes.Add("http://" + at + "/");
-		s.Start();
-		Task.Run(() => { while(s.IsListening) try { s.GetContext().Response.Close(); } catch(Exception) { } });
-		Environment.SetEnvironmentVariable("WWW_HOSTS", host_p + "=" + at);
-	}
-
 	static string Text() { return UISystemPopup.instance.lblPopupText.text; }
 
 	[Fact]
@@ -259,5 +233,6 @@ public class PopupTests : GameTest, IDisposable
 		Serve("office.studio.example");
 		StartToStageSelect();
 		Assert.NotNull(Active<TestPopup>().myTD.texture.mainTexture);
+		Assert.Equal(100, Active<TestPopup>().myTD.texture.width);
 	}
 }

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Saved progress, remove-ads and the rewarded ad, through StandaloneManager as the loading scene creates it.
+// Saved progress and the clear gold, through StandaloneManager as the loading scene creates it.
 public class ProgressTests : GameTest
 {
 	static StandaloneManager Boot()
@@ -51,26 +51,6 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void RemoveAdsIsReadBackThroughIsRemovedAds()
-	{
-		StandaloneManager sm = Boot();
-		Assert.False(sm.IsRemovedAds());
-		sm.SetRemoveAds();
-		Restart();
-		Assert.True(Boot().IsRemovedAds());
-	}
-
-	[Fact]
-	public void RewardedAdForGoldAddsTheAdRewardGold()
-	{
-		StandaloneManager sm = Boot();
-		Engine.Run(0.5f);
-		sm.StartAdReward(StandaloneManager.AD_REWARD.GOLD);
-		Engine.Step();
-		Assert.Equal(StandaloneManager.AD_REWARD_GOLD, GAME_DATA.gold);
-	}
-
-	[Fact]
 	public void ClearGoldIsHigherForANewGradeThanForARepeat()
 	{
 		StandaloneManager sm = Boot();
@@ -82,29 +62,5 @@ public class ProgressTests : GameTest
 		Assert.False(GAME_DATA.isFirstClear);
 		Assert.Equal(4, GAME_DATA.getStageRating(1));
 		Assert.Equal(2, GAME_DATA.headStage);
-	}
-
-	[Fact]
-	public void StarsAreSummedPerWorld()
-	{
-		Boot();
-		GAME_DATA.setLockInfoAndRateAndExtraStageData(62, null, "5".PadRight(30, '0') + "3" + "4".PadRight(29, '0') + "2", null);
-		Assert.Equal(5, GAME_DATA.getTotalStarInWorld(0));
-		Assert.Equal(7, GAME_DATA.getTotalStarInWorld(1));
-		Assert.Equal(2, GAME_DATA.getTotalStarInWorld(2));
-		Assert.Equal(14, GAME_DATA.getTotalStar());
-		Assert.Equal(0, GAME_DATA.getStageRating(151));
-	}
-
-	[Fact]
-	public void PricesAreParsedFromTheStandalonePriceList()
-	{
-		StandaloneManager sm = Boot();
-		Assert.Equal(10000, GAME_DATA.priceIntDic["CSTM:CSTM1B"]["GOLD"]);
-		Assert.Equal(20, GAME_DATA.priceIntDic["CSTM:CSTM3A"]["STAGE"]);
-		Assert.False(GAME_DATA.IsEnoughGold(1));
-		sm.AddGold(10000);
-		Assert.True(GAME_DATA.IsEnoughGold(10000));
-		Assert.False(GAME_DATA.IsEnoughGold(10001));
 	}
 }

@@ -1,14 +1,9 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading.Tasks;
+using System.Text.Json;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Facebook.MiniJSON;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
@@ -16,20 +11,8 @@ using Xunit;
 // Achievements, leaderboards, logs, house ad, push reminders, locked stages, bonus panels and star boxes.
 public class ServicesTests : GameTest, IDisposable
 {
-	HttpListener server;
-	string served = "";
-	int status = 200;
-	readonly ConcurrentQueue<string> requests = new ConcurrentQueue<string>();
-
-	public ServicesTests()
-	{
-		typeof(UISystemPopup).GetField("popupDatas", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new List<PopupData>());
-	}
-
 	public new void Dispose()
 	{
-		if(server != null) server.Stop();
-		Environment.SetEnvironmentVariable("WWW_HOSTS", null);
 		GAME_DATA.C_StageChanges = null;
 		GAME_DATA.stageInfo = null;
 		GAME_DATA.lastStageType = null;
@@ -38,33 +21,11 @@ public class ServicesTests : GameTest, IDisposable
 
 	static StandaloneManager SM { get { return StandaloneManager.instance; } }
 
-	static bool Shown(Component c_p) { return c_p != null && Math.Abs(c_p.transform.position.x) < 2000f; }
-
-	// a local web server for the code's host name: answers `served` with `status`, records "PATH BODY" of each request
-	void Serve(string host_p)
-	{
-		TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-		tcp.Start();
-		int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-		tcp.Stop();
-		HttpListener s = server = new HttpListener();
-		s.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		s.Start();
-		Task.Run(() => { while(s.IsListening) try {
-			HttpListenerContext c = s.GetContext();
-			requests.Enqueue(c.Request.Url.AbsolutePath + " " + WebUtility.UrlDecode(new StreamReader(c.Request.InputStream).ReadToEnd()));
-			c.Response.StatusCode = status;
-			c.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(served));
-			c.Response.Close();
-		} catch(Exception) { } });
-		Environment.SetEnvironmentVariable("WWW_HOSTS", host_p + "=127.0.0.1:" + port);
-	}
-
 	// the last publisher log of that kind
-	Dictionary<string, object> Log(string path_p)
+	Dictionary<string, string> Log(string path_p)
 	{
 		string r = requests.Last(q => q.StartsWith("/p009/" + path_p + " "));
-		return (Dictionary<string, object>)Json.Deserialize(r.Substring(r.IndexOf("json=") + 5));
+		return JsonSerializer.Deserialize<Dictionary<string, string>>(r.Substring(r.IndexOf("json=") + 5));
 	}
 
 	[Fact]
@@ -103,7 +64,7 @@ public class ServicesTests : GameTest, IDisposable
 			SM.IAP(StandaloneManager.IAP_SMALL_PACK);
 			UM_InAppPurchaseManager.TestPay(StandaloneManager.IAP_SMALL_PACK);
 		});
-		Assert.Equal(new object[] { "Y", "1", "main", "u", "wa_gold_10000" }, new[] { Log("dailylogin")["JOIN"], Log("dailylogin")["STAGE"],
+		Assert.Equal(new[] { "Y", "1", "main", "u", "wa_gold_10000" }, new[] { Log("dailylogin")["JOIN"], Log("dailylogin")["STAGE"],
 			Log("advertisement")["AD_TYPE"], Log("advertisement")["AD_COMPANY"], Log("payment")["PRODUCTID"] });
 		Assert.Equal(10300, GAME_DATA.gold);
 		foreach(string call in new[] { "LogEvent REWARD_GOLD_BY_ADS", "LogPurchase 1 USD", "AdBrix BUY Default" }) Assert.Contains(call, said);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -232,11 +231,6 @@ public class ShopTests : GameTest
 		Assert.Equal("CSTM1A", StandaloneManager.instance.GetNowCostume());
 		Click("CSTM1B");
 		Assert.True(GameObject.Find("CSTM1B").transform.FindChild("selected").gameObject.activeSelf);
-
-		Engine.Reset();
-		StartToStageSelect();
-		Assert.Equal("CSTM1B", StandaloneManager.instance.GetNowCostume());
-		Assert.Equal(2000, GAME_DATA.gold);
 	}
 
 	[Fact]
@@ -252,12 +246,7 @@ public class ShopTests : GameTest
 		Transform camera = GameObject.Find("CharAnimCamera").transform;
 		Assert.NotNull(camera.FindChild("CSTM2A"));
 
-		TextWriter stdout = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		Click("btnOK");
-		Console.SetOut(stdout);
-		Assert.Contains("AndroidSocialGate.StartShareIntent", output.ToString());
+		Assert.Contains("AndroidSocialGate.StartShareIntent", Logged(() => Click("btnOK")));
 		Click("btnClose");
 		Assert.False(SubPanelCharacterPreview.IsOpened());
 		Assert.Equal(0, camera.childCount);

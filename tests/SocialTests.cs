@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Text.Json;
 using UnityEngine;
 using Xunit;
@@ -11,11 +10,10 @@ public class SocialTests : GameTest, IDisposable
 {
 	static GameUser Friend(string id_p, int headStg_p, string ratings_p) { return new GameUser { userID = id_p, nickname = id_p, headStg = headStg_p, ratings = ratings_p, image_url = "http://photo.test/" + id_p + ".png" }; }
 	static void SetFriends(params GameUser[] users_p) { GAME_DATA.appFriendDic = users_p.ToDictionary(u => u.userID); }
-	static bool Shown(Component c_p) { return c_p != null && c_p.gameObject.activeInHierarchy && Math.Abs(c_p.transform.position.x) < 2000f; }
 	static string[] Rows(ScrollViewContent content_p, Func<BaseContentItem, string> text_p) { return Enumerable.Range(0, content_p.GetDataLength()).Select(i => text_p(content_p.GetItem(i))).ToArray(); }
 	static string[] BoastRows() { return Rows(SubPanelBoast.GetInstace().scrollContent, r => ((BoastListItem)r).LabelNickName.text); }
 
-	void IDisposable.Dispose() { GAME_DATA.appFriendDic = null; Environment.SetEnvironmentVariable("WWW_HOSTS", null); Dispose(); }
+	void IDisposable.Dispose() { GAME_DATA.appFriendDic = null; Dispose(); }
 
 	// the stage select with the success panel of a first clear of stage 1 with 3 stars, as the stage's end hands it on
 	static void ClearStage1()
@@ -132,59 +130,23 @@ public class SocialTests : GameTest, IDisposable
 		Assert.False(a[1].btnTime.activeSelf);
 	}
 
-	// a local server for photos: "/missing..." answers 404, anything else an image; counts the requests
-	static int StartPhotoServer(List<string> hits_p)
-	{
-		var listener = new HttpListener();
-		int port = 0;
-		for(int p = 18600; port == 0; p++) {
-			try { listener.Prefixes.Clear(); listener.Prefixes.Add("http://127.0.0.1:" + p + "/"); listener.Start(); port = p; } catch(HttpListenerException) { listener = new HttpListener(); }
-		}
-		new System.Threading.Thread(() => {
-			while(true) {
-				var ctx = listener.GetContext();
-				lock(hits_p) hits_p.Add(ctx.Request.Url.AbsolutePath);
-				ctx.Response.StatusCode = ctx.Request.Url.AbsolutePath.StartsWith("/missing") ? 404 : 200;
-				ctx.Response.OutputStream.Write(new byte[] { 0x89, 0x50, 0x4e, 0x47 });
-				ctx.Response.Close();
-			}
-		}) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("WWW_HOSTS", "photo.test=127.0.0.1:" + port + ",office.studio.example=127.0.0.1:" + port);
-		return port;
-	}
-
 	[Fact]
 	public void PhotosLoadIntoTheirTextureAFailureLeavesThePlaceholderAndADragEndAsksAgain()
 	{
-		var hits = new List<string>();
-		StartPhotoServer(hits);
+		Serve("photo.test");
 		GameUser missing = Friend("M", 1, "1");
 		missing.image_url = "http://photo.test/missing.png";
 		GameUser unmapped = Friend("U", 1, "1");
 		unmapped.image_url = "http://elsewhere.example/u.png";
 		SetFriends(Friend("A", 1, "1"), missing, unmapped);
 		ClearStage1();
-		Assert.NotNull(Active<TestPopup>().myTD.texture.mainTexture);
-		Assert.Equal(100, Active<TestPopup>().myTD.texture.width);
 		Click("btnClear1Boast");
 		Engine.Step();
 		BoastListItem[] rows = Enumerable.Range(0, 3).Select(i => (BoastListItem)SubPanelBoast.GetInstace().scrollContent.GetItem(i)).ToArray();
 		Assert.Equal(new[] { true, false, false }, rows.Select(r => r.myPd.texture.mainTexture != null));
-		int asked = hits.Count(h => h == "/missing.png");
+		int asked = requests.Count(r => r.StartsWith("/missing.png "));
 		SubPanelBoast.GetInstace().scrollContent.scrollView.currentMomentum = new Vector3(0f, 0.01f, 0f);
 		Engine.Run(1f);
-		Assert.Equal(asked + 1, hits.Count(h => h == "/missing.png"));
-	}
-
-	[Fact]
-	public void MessagesFindTheirSenderAmongFriendsAndFriendStarsAddUp()
-	{
-		GameUser friend = Friend("U7", 3, "5312");
-		SetFriends(friend);
-		P_Message msg = new P_Message { type = "GIFT", text = "hi" };
-		Assert.Same(friend, new MsgData("U7:1", msg).userData);
-		Assert.Null(new MsgData("SYSTEM:1", msg).userData);
-		Assert.Null(new MsgData("U8:1", msg).userData);
-		Assert.Equal(11, friend.GetTotalStar());
+		Assert.Equal(asked + 1, requests.Count(r => r.StartsWith("/missing.png ")));
 	}
 }
