@@ -62,7 +62,6 @@ namespace UnityEngine
 		}
 	}
 
-	// nothing reads a colour or a rectangle back, so neither keeps its values
 	public struct Color
 	{
 		public float r, g, b, a;
