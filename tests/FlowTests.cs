@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
