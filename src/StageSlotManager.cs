@@ -117,18 +117,18 @@ public class StageSlotManager : MonoBehaviour
 				string status = string.Empty;
 				GAME_DATA.headStageInfo.TryGetValue("LOCKED", out status);
 				if( status == "Y" ) {
-					normalStageSlots[i].InitSlotStage( i+1, 0, false );
+					normalStageSlots[i % GAME_DATA.MAX_SLOT_PER_WORLD].InitSlotStage( i+1, 0, false );
 				}
 				else if( status == "N" ) {  //  once a stage is unlocked, 이후 스테이지는 locked = N
-					normalStageSlots[i].InitSlotStage( i+1, 0, true );
+					normalStageSlots[i % GAME_DATA.MAX_SLOT_PER_WORLD].InitSlotStage( i+1, 0, true );
 				}
 			}
 			else {
-				normalStageSlots[i].InitSlotStage( i+1, 0, true );
+				normalStageSlots[i % GAME_DATA.MAX_SLOT_PER_WORLD].InitSlotStage( i+1, 0, true );
 			}
 		}
 		else { //stage locked(lock by stage)	
-			normalStageSlots[i].InitSlotStage( i+1, 0, false );
+			normalStageSlots[i % GAME_DATA.MAX_SLOT_PER_WORLD].InitSlotStage( i+1, 0, false );
 		}
 	}
 	
@@ -146,15 +146,16 @@ public class StageSlotManager : MonoBehaviour
 	public void UnlockAllStages()
 	{
 		int stageRating = 0;
+		int areaFirst = GAME_DATA.nCurrentAreaInWorldMap * GAME_DATA.MAX_SLOT_PER_WORLD;
 		for( int i = 0 ; i < normalStageSlots.Length ; ++i )
 		{
 			stageRating =0;
-			if( i < GAME_DATA.stageRatings.Length )
+			if( i + areaFirst < GAME_DATA.stageRatings.Length )
 			{
 				// Ratings are one digit per stage. int.Parse throws on any other character.
-				stageRating = int.Parse(GAME_DATA.stageRatings[i].ToString());
+				stageRating = int.Parse(GAME_DATA.stageRatings[i + areaFirst].ToString());
 			}
-			normalStageSlots[i].InitSlotStage(i+1, stageRating, true);
+			normalStageSlots[i].InitSlotStage(i+1 + areaFirst, stageRating, true);
 		}
 	}
 	

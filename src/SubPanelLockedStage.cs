@@ -132,11 +132,14 @@ public class SubPanelLockedStage : SubPanelBasic
 			friendKeyList = GAME_DATA.stageInfo["KEYS"].Split(',');
 		}
 		
-		// Slots are reused across refreshes, so the ruby icon is reset here. Only the RUBY branch
-		// turns it back on.
+		// Slots are reused across refreshes, so the ruby and clock icons, the profile and the name
+		// are reset here. Only the RUBY and TIME branches change them again.
 		for( int i = 0 ; i < 3; ++i )
 		{
 			UnlockSlot[i].transform.FindChild("ruby").gameObject.SetActive( false );
+			UnlockSlot[i].transform.FindChild("clock").gameObject.SetActive( false );
+			UnlockSlot[i].transform.FindChild("profile_bg").gameObject.SetActive( true );
+			UnlockSlot[i].transform.FindChild("Label").gameObject.SetActive( true );
 		}
 		
 		locked_text.SetActive(false);
@@ -215,11 +218,10 @@ public class SubPanelLockedStage : SubPanelBasic
 			
 			int rubyNum = 0;
 			int clockNum = 0;
-			// Without "KEYS" there is no key to show. Otherwise each of the first three entries must
-			// exist and be at least four characters long, or Substring throws.
-			for( int i = 0 ; i < 3 && friendKeyList[0] != null; ++i )
+			// Without "KEYS" there is no key to show; only the entries there are, up to three, are shown.
+			for( int i = 0 ; i < 3 && i < friendKeyList.Length && friendKeyList[0] != null; ++i )
 			{
-				if( friendKeyList[i].Substring(0,4) == "RUBY" )
+				if( friendKeyList[i].StartsWith("RUBY") )
 				{
 					LockSlot[i].SetActive( false );
 					UnlockSlot[i].SetActive( true );
@@ -228,7 +230,7 @@ public class SubPanelLockedStage : SubPanelBasic
 					UnlockSlot[i].transform.FindChild("ruby").gameObject.SetActive( true );
 					rubyNum++;
 				}
-				else if( friendKeyList[i].Substring(0,4) == "TIME" )
+				else if( friendKeyList[i].StartsWith("TIME") )
 				{
 					LockSlot[i].SetActive( false );
 					UnlockSlot[i].SetActive( true );

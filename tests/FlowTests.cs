@@ -46,6 +46,17 @@ public class FlowTests : GameTest
 		Assert.Equal("img_star_5", Slot(2).sprStar.spriteName);
 		Assert.Equal("btn_stage_open", Slot(3).sprSlot.spriteName);
 		Assert.Equal("btn_stage_lock", Slot(4).sprSlot.spriteName);
+
+		// the second area's map with ratings that end before it, then with every stage unlocked
+		GAME_DATA.nCurrentAreaInWorldMap = 1;
+		GAME_DATA.stageRatings = new string('5', 30);
+		StageSlotManager.instance.NormalStagesInitCoroutine();
+		Assert.Equal(new[] { 31, 32 }, new[] { Slot(1).stageNum, Slot(2).stageNum });
+		Assert.Equal(new[] { "btn_stage_open", "btn_stage_lock" }, new[] { Slot(1).sprSlot.spriteName, Slot(2).sprSlot.spriteName });
+		GAME_DATA.stageRatings += "4";
+		StageSlotManager.instance.UnlockAllStages();
+		Assert.Equal(new[] { 31, 32 }, new[] { Slot(1).stageNum, Slot(2).stageNum });
+		Assert.Equal(new[] { "img_star_4", "btn_stage_open" }, new[] { Slot(1).sprStar.spriteName, Slot(2).sprSlot.spriteName });
 	}
 
 	[Fact]

@@ -142,8 +142,10 @@ public class ServicesTests : GameTest, IDisposable
 		Click("btnOpenRuby");
 		Assert.Contains("Please wait", UISystemPopup.instance.lblPopupText.text);
 		GAME_DATA.headStageInfo.Remove("LOCKED");
+		GAME_DATA.headStageInfo["KEYS"] = "TIME,f1"; // two keys, one by a friend
 		SM.OpenStageSlot(61, "REFRESH_AREABRIDGE");
 		Assert.Equal("text_title_opengate", SubPanelLockedStage.instance.sprTitle.spriteName);
+		Assert.True(SubPanelLockedStage.instance.UnlockSlot[0].transform.FindChild("clock").gameObject.activeSelf);
 		Click("btnNextWorld");
 		SubPanelWorldMap map = Active<SubPanelWorldMap>();
 		Assert.Equal(new[] { true, true, false }, new[] { "btnArea1", "btnArea2", "btnArea3" }.Select(n => map.transform.FindChild(n).gameObject.activeSelf));
