@@ -101,8 +101,12 @@ public class SubPanelBoast : SubPanelBasic
 	
 	void InitList()
 	{	
-		// Returns before setData, so the previous rows and the noFreind state stay as they were.
-		if( GAME_DATA.appFriendDic == null || GAME_DATA.appFriendDic.Count == 0 ) return;
+		// Without friends the list is emptied and the no-friend notice shown.
+		if( GAME_DATA.appFriendDic == null || GAME_DATA.appFriendDic.Count == 0 ) {
+			noFreind.SetActive( true );
+			scrollContent.setData(new List<object>());
+			return;
+		}
 		
 		List<object> sortedList = new List<object>();
 		int headStage = GAME_DATA.lastStage;

@@ -83,6 +83,9 @@ public class SubPanelStageClear2 : SubPanelBasic
 		
 		// IsEnableBoast must run first because it rebuilds targetUserList, which the count
 		// branches read. With four matching friends the text gets the first nickname and "3".
+		// Both are shown again first, since an earlier show may have hidden them.
+		btnBoast.SetActive(true);
+		labelText.gameObject.SetActive(true);
 		if(!IsEnableBoast())
 		{
 			btnBoast.SetActive(false);

@@ -80,6 +80,11 @@ public class SocialTests : GameTest, IDisposable
 		clear2.ShowPanel();
 		Assert.False(clear2.btnBoast.activeSelf);
 		Assert.False(clear2.labelText.gameObject.activeSelf);
+		// shown again once a friend is on the stage
+		clear2.HidePanel();
+		SetFriends(Friend("E", 2, ""));
+		clear2.ShowPanel();
+		Assert.True(clear2.btnBoast.activeSelf && clear2.labelText.gameObject.activeSelf);
 	}
 
 	[Fact]
