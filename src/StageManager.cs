@@ -380,7 +380,7 @@ public class StageManager : MonoBehaviour
 		{ _bgm.volume += 0.05f; yield return new WaitForSeconds( 0.1f ); }
 		
 		_bgm.volume = 0.5f;
-		_bgm.Play();
+		if( !_bgm.isPlaying ) _bgm.Play();
 	}
 	
 	private void StopBGM()

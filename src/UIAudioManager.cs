@@ -91,7 +91,7 @@ public class UIAudioManager: MonoBehaviour
 	public IEnumerator FadeOutBGM() {
 		while( bgmSource.volume > 0.05f ) {
 			// Steps of 0.05 every 0.1 s. From 0.5 that is about nine steps, roughly 0.9 s. PlayBGM
-			// restores the volume.
+			// stops the fade and restores the volume.
 			bgmSource.volume -= 0.05f;
 			yield return new WaitForSeconds(0.1f);
 		}
@@ -105,6 +105,7 @@ public class UIAudioManager: MonoBehaviour
 		// When music is turned off in the options, the call is ignored rather than the music being
 		// muted.
 		if( Option.GetBgm() ) {
+			_instance.StopAllCoroutines();
 			_instance.bgmSource.mute	= false;
 			_instance.bgmSource.volume	= 0.5f;
 			// Throws for a name with no clip, such as NOTHING.

@@ -106,13 +106,14 @@ public class UILoadingProgressGameStart : MonoBehaviour {
         }
     }
 
-    void Start()
+    void Awake()
     {
         if ((instance == null) ||
             (instance == this))
         {
             instance = this;
-            // Captured once, so every opening can reset playerBody, which Update keeps moving.
+            // Captured once, before the first StartOpen, so every opening can reset playerBody,
+            // which Update keeps moving.
             _playerBodyLocalStartPos = playerBody.transform.localPosition;
             DontDestroyOnLoad(gameObject);
         }
@@ -134,6 +135,8 @@ public class UILoadingProgressGameStart : MonoBehaviour {
     {
         isStartLoading = true;
         gameObject.SetActive(true);
+        // A removal still pending from an earlier hide must not end this opening.
+        StopAllCoroutines();
 
         // A character is made once per loading cycle. RemoveProcess destroys it and sets it to
         // null, so the next opening picks a new one.

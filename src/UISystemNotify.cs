@@ -79,11 +79,12 @@ public class UISystemNotify : MonoBehaviour
 
 	private void NextNotify()
 	{
-		// With one notice or none left, the object is hidden; otherwise timing restarts before the
-		// shown notice is dropped.
+		// With one notice or none left, the object is hidden and the list emptied; otherwise timing
+		// restarts before the shown notice is dropped.
 		if (notifies.Count <= 1)
 		{
 			gameObject.SetActive(false);
+			notifies.Clear();
 		}
 		else
 		{
@@ -126,9 +127,9 @@ public class UISystemNotify : MonoBehaviour
 			if (Time.realtimeSinceStartup < _timeNotifyIn)
 			{
 				_notifyPos.y = MathDatas.easeIn(Time.realtimeSinceStartup - _timeNotifyStart, 60, -78, 2, .6f);
-				// The slide-in stops at y = 1; the hold phase then sets -10.
-				if (_notifyPos.y < 1)
-					_notifyPos.y = 1;
+				// The slide-in stops at y = -10, where the hold phase keeps it.
+				if (_notifyPos.y < -10)
+					_notifyPos.y = -10;
 			}
 			else if (Time.realtimeSinceStartup < _timeNotifyDelay)
 			{

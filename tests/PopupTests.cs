@@ -151,6 +151,17 @@ public class PopupTests : GameTest
 		Assert.Same(g, UILoadingProgressGameStart.instance);
 		Assert.False(g.gameObject.activeSelf);
 		Assert.True(runner == null);
+		// shown again while the last hide is still running: it stays
+		UILoadingProgressGameStart.SetActive(true);
+		Engine.Run(0.5f);
+		UILoadingProgressGameStart.SetActive(false);
+		Engine.Run(0.5f);
+		UILoadingProgressGameStart.SetActive(true);
+		Engine.Run(2f);
+		Assert.True(g.gameObject.activeSelf && UILoadingProgressGameStart.IsNowLoading());
+		Assert.NotNull(g.playerBody.GetComponentInChildren<CharacterAnimation>());
+		UILoadingProgressGameStart.SetActive(false);
+		Engine.Run(2.5f);
 
 		UILoadingProgress.SetActive(true);
 		Transform spinner = UILoadingProgress.instance.loading.transform;
@@ -174,6 +185,12 @@ public class PopupTests : GameTest
 		Assert.Equal("BGM1", ui.bgmSource.clip.name);
 		Assert.Equal(0.5f, ui.bgmSource.volume);
 		Assert.True(ui.bgmSource.isPlaying);
+		// music played again while the last one fades out keeps playing
+		UIAudioManager.StopBGM();
+		Engine.Run(0.3f);
+		UIAudioManager.PlayBGM(UIAudioManager.BGM.BGM0);
+		Engine.Run(1.2f);
+		Assert.True(ui.bgmSource.isPlaying && ui.bgmSource.volume == 0.5f);
 		UIAudioManager.StopBGM();
 		Engine.Run(1.2f);
 		Assert.False(ui.bgmSource.isPlaying);
