@@ -126,7 +126,7 @@ public class CheckPoint : HurdleBase
 			resetableItems.Clear();
 			
 			checkOnBody.SetActive( true );
-			checkOffBody.SetActive( true );
+			checkOffBody.SetActive( false );
 			
 			isChecked = true;
 			

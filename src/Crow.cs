@@ -63,8 +63,9 @@ public class Crow : HurdleBase
 	}
 
 	/// <summary>
-	/// Reparents the body, treasure and map under the player's parent so they stay in the scene on
-	/// their own. Each is launched with gravity 1 and its own velocity, and the map spins.
+	/// Reparents the body, treasure and map (a crow may have none) under the player's parent so they
+	/// stay in the scene on their own. Each is launched with gravity 1 and its own velocity, and the
+	/// map spins.
 	/// </summary>
 	private void Die(){
 		
@@ -77,8 +78,10 @@ public class Crow : HurdleBase
 
 		treasureBody.SetActive(true);
 		treasureBody.transform.parent = Player.instance.gameObject.transform.parent;
-		mapBody.SetActive(true);
-		mapBody.transform.parent = Player.instance.gameObject.transform.parent;
+		if(mapBody != null){
+			mapBody.SetActive(true);
+			mapBody.transform.parent = Player.instance.gameObject.transform.parent;
+		}
 
 		bodyRB.gravityScale = 1;
 		bodyRB.velocity = _endSpeedVecBody;
@@ -86,9 +89,11 @@ public class Crow : HurdleBase
 		treasureRB.gravityScale = 1;
 		treasureRB.velocity = _endSpeedVecTreasure;
 
-		mapRB.gravityScale = 1;
-		mapRB.velocity = _endSpeedVecMap;
-		mapRB.AddTorque (500);
+		if(mapRB != null){
+			mapRB.gravityScale = 1;
+			mapRB.velocity = _endSpeedVecMap;
+			mapRB.AddTorque (500);
+		}
 
 		particle.Play ();
 

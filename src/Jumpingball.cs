@@ -278,9 +278,8 @@ public class JumpingBall : HurdleBase {
         _nowIndex_GetPathValueInTime = Mathf.FloorToInt(_rate_GetPathValueInTime);
         _dIndex_GetPathValueInTime = _rate_GetPathValueInTime - _nowIndex_GetPathValueInTime;
 
-        // Only segments strictly inside the path are blended. While the index is 0, or at the last
-        // point, the raw point is returned.
-        if (_nowIndex_GetPathValueInTime > 0 && _nowIndex_GetPathValueInTime < _maxIndex_GetPathValueInTime) {
+        // Every segment is blended. At the last point the raw point is returned.
+        if (_nowIndex_GetPathValueInTime >= 0 && _nowIndex_GetPathValueInTime < _maxIndex_GetPathValueInTime) {
             _dx_GetPathValueInTime = _dIndex_GetPathValueInTime *
                                      (_tmpPath[_nowIndex_GetPathValueInTime + 1].x -
                                       _tmpPath[_nowIndex_GetPathValueInTime].x);
@@ -502,10 +501,10 @@ public class JumpingBall : HurdleBase {
                         }
                     } else if (_isLauncherMoveWait == false) {
                         _timeElapsedLauncherMove = _timeLauncherMoving - _timeStartLauncherMove;
-                        // The rate is not clamped, but the phase ends after moveSec. For example,
-                        // moveSec 1 and 0.5 s elapsed puts the cannon halfway. Moving backwards
-                        // subtracts the span from the end point.
-                        _tmpRate = _timeElapsedLauncherMove / moveSec;
+                        // The rate is clamped to 0..1, so the cannon holds at its start point
+                        // during the start delay. For example, moveSec 1 and 0.5 s elapsed puts
+                        // the cannon halfway. Moving backwards subtracts the span from the end point.
+                        _tmpRate = Mathf.Clamp01(_timeElapsedLauncherMove / moveSec);
 
                         if (_launcherMoveDir > 0) {
                             worldX = _moveWorldPosStart.x + moveDx * _tmpRate * _launcherMoveDir;
@@ -601,9 +600,9 @@ public class JumpingBall : HurdleBase {
                                         _timeLauncherNextRotate = _timeLauncherMoving + launcherRotateTime + delaySecBeforeStart;
                                         _timeDelayLauncherMove = _timeLauncherMoving + delaySecBeforeStart;
                                         launcherIndex = 0;
-                                        _timeStartLauncherMove = _timeLauncherMoving;
+                                        _timeStartLauncherMove = _timeDelayLauncherMove;
                                         _timeElapsedLauncherMove = 0;
-                                        _timeNextPosLauncherMove = _timeLauncherMoving + moveSec;
+                                        _timeNextPosLauncherMove = _timeDelayLauncherMove + moveSec;
                                         _isLauncherMoveWait = false;
                                         SetLauncherObjectRotate(GetPathStartAngle(0));
                                     }

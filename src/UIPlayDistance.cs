@@ -95,18 +95,18 @@ public class UIPlayDistance : MonoBehaviour {
 
 
 
-			_bossPos.x = now_p / total_p * _total;
+			_bossPos.x = now_p / total_p * _total + startIcon.transform.localPosition.x;
 			
 			
 			
-			if(_bossPos.x < 0)
-				_bossPos.x = 0;
+			if(_bossPos.x < startIcon.transform.localPosition.x)
+				_bossPos.x = startIcon.transform.localPosition.x;
 			
 
 			
 			
-			if(_bossPos.x > _total)
-				_bossPos.x = _total;
+			if(_bossPos.x > _total + startIcon.transform.localPosition.x)
+				_bossPos.x = _total + startIcon.transform.localPosition.x;
 			
 
 			if(bossIcon != null){

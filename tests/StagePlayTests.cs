@@ -58,6 +58,8 @@ public class StagePlayTests : GameTest
 		Assert.Equal("1", Hud.lblStage.text);
 		Assert.Equal(new[] { "01", "01" }, Hearts());
 		Assert.Equal(-200 + P.x / 115 * 400, Hud.distance.playerIcon.transform.localPosition.x, 0);
+		Hud.distance.RefreshBoss(30, 120); // a boss a quarter of the way: on the bar as the runner is
+		Assert.Equal(-100, Hud.distance.bossIcon.transform.localPosition.x, 0);
 		Assert.True(PlayerInfo.lastStagePlaySec > 2);
 		Assert.Equal($"00:{PlayerInfo.lastStagePlaySec:D2}", Hud.lblTime.text);
 		Assert.Equal(Stars() + "/75", Hud.lblGotStarNum.text);
@@ -198,7 +200,8 @@ public class StagePlayTests : GameTest
 		Put("JumpingBall", ball + "'jumpType':'JUMP','cannonsByTheme':[]", 4, .5f);
 		GameObject path = Put("JumpingBall", ball + "'jumpType':'PATH','cannonsByTheme':[],'path':[[0,0],[2,2],[4,3],[6,3],[8,2]]", 22, .5f);
 		string fx = "{'type':'EffectLoader'}", ani = "{'type':'SkeletonAnimation'}";
-		Put("JumpingBall", ball + $"'jumpType':'PATH','isLauncher':true,'launcherObject':{{}},'launcherCharRoot':{{}},'cannonsEffectShoot':{fx},'cannonsByTheme':[{ani},{ani},{ani}],'cannonsEffectSparkByTheme':[{fx},{fx},{fx}],'path':[[0,0],[0,4],[4,8],[8,8]]", 40, .5f);
+		// a sliding launcher that holds still through its start delay
+		GameObject launcher = Put("JumpingBall", ball + $"'jumpType':'PATH','isLauncher':true,'isLauncherMoving':true,'movePosEnd':[4,0],'moveSec':0.5,'delaySecBeforeStart':2,'launcherObject':{{}},'launcherCharRoot':{{}},'cannonsEffectShoot':{fx},'cannonsByTheme':[{ani},{ani},{ani}],'cannonsEffectSparkByTheme':[{fx},{fx},{fx}],'path':[[0,0],[0,4],[4,8],[8,8]]", 40, .5f);
 		Touch();
 		RunUntil(() => P.y > .5f);
 		float x = P.x;
@@ -213,6 +216,7 @@ public class StagePlayTests : GameTest
 		RunUntil(() => P.x > 39);
 		Engine.Run(1f);
 		Assert.Equal(40, P.x, 1);
+		Assert.Equal(40, launcher.transform.position.x, 1);
 		Touch();
 		Assert.Equal(2, StageManager.instance.touchNumUseful);
 		Assert.InRange(Top(), 7, 9);
@@ -275,6 +279,8 @@ public class StagePlayTests : GameTest
 		Play();
 		GameObject rock = Put("CustomObject", ",'components':['Rigidbody2D'],'isKinematic':true,'rb':'.','core':{'type':'FieldGravityCore'},'isExistTrigger':true,'trigger':'start'" + C("START", 1, 20, -4, -8, "start"), 14, 8);
 		Crow crow = Put("Crow", CROW + ",'components':['BoxCollider2D'],'isTrigger':true,'size':[1,1]", 20, 2).GetComponent<Crow>();
+		// a crow without a map
+		Crow bare = Put("Crow", CROW.Replace(",'mapBody':{'active':false,'components':['Rigidbody2D']},'mapRB':'mapBody'", "") + ",'components':['BoxCollider2D'],'isTrigger':true,'size':[1,1]", 30, 1).GetComponent<Crow>();
 		Touch();
 		Engine.Run(.6f);
 		Assert.Equal(8, rock.transform.position.y);
@@ -285,6 +291,9 @@ public class StagePlayTests : GameTest
 		Assert.True(On(crow.mapBody) && On(crow.treasureBody) && On(crow.aniBody2));
 		Assert.Equal(P.transform.parent, crow.mapBody.transform.parent);
 		Assert.True(crow.mapBody.transform.position.x > 23);
+		RunUntil(() => P.x > 31);
+		Engine.Run(1.1f);
+		Assert.True(!On(bare.aniBody) && On(bare.treasureBody) && bare.treasureRB.velocity.x == 20);
 	}
 
 	[Fact]
