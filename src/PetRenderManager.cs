@@ -18,7 +18,7 @@ public class PetRenderManager : MonoBehaviour {
 
 	//set variables
 
-	int MAX_ANIM_OBJ = 40;
+	int MAX_ANIM_OBJ = 64;
 	static float MAX_CELL_V = 8;
 	static float MAX_CELL_H = 8;
 	static float texture_size = 4;
@@ -49,8 +49,8 @@ public class PetRenderManager : MonoBehaviour {
 	public int LoadPetTexture(string petID) {
 		if(IsLoadedPet(petID)) {
 			PetRenderObject _petObj = petListDic[petID];
-			// The slot is addedOrder modulo 40, so two pets whose orders differ by 40 share one
-			// cell.
+			// The slot is addedOrder modulo 64, the cells of the 8x8 grid, so two pets whose orders
+			// differ by 64 share one cell.
 			return _petObj.addedOrder%MAX_ANIM_OBJ;
 		}
 

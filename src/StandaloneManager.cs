@@ -1539,7 +1539,7 @@ public class StandaloneManager : MonoBehaviour
 		rst.Add("PRJID", "p009");
 		rst.Add("PF", "G");
 
-		long unixTime = (long)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
+		long unixTime = (long)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
 		string tmStr = System.DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss." + unixTime.ToString());
 		rst.Add("LOGTM", tmStr);
 		rst.Add("UID", GetUniqueId());

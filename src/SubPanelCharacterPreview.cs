@@ -101,13 +101,16 @@ public class SubPanelCharacterPreview : SubPanelBasic {
 
 	void OnShare(GameObject go) {
 		// ReadPixels reads from the active RenderTexture. The read size comes from shareTexture,
-		// so shareCharacterTexture must be at least that large.
+		// so shareCharacterTexture must be at least that large. The previous one is restored after.
+		RenderTexture previousActive = RenderTexture.active;
 		RenderTexture.active = shareCharacterTexture;
 	    Texture2D virtualPhoto = new Texture2D(shareTexture.width,shareTexture.height, TextureFormat.RGB24, false);
 	    virtualPhoto.ReadPixels(new Rect(0, 0, shareTexture.width, shareTexture.height), 0,0);
 	    // Apply uploads the read pixels before the texture is handed to the share intent.
 	    virtualPhoto.Apply();
 	    AndroidSocialGate.StartShareIntent("", TextData.instance.GetText("TEXT_SHARE_CHAR"), virtualPhoto, "");
+		RenderTexture.active = previousActive;
+		Destroy(virtualPhoto);
 
 		AdBrixManager.SendLog("share_"+costumeID,false);
 	}

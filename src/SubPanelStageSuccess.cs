@@ -334,8 +334,9 @@ public class SubPanelStageSuccess : SubPanelBasic {
 	}
 
 	private void OnClickShare(GameObject go_p) {
-		// ReadPixels copies from the active render texture, so shareTexture must be made active
-		// first.
+		// ReadPixels copies from the active render texture, so shareTexture is made active
+		// first and the previous one restored after.
+		RenderTexture previousActive = RenderTexture.active;
 		RenderTexture.active = shareTexture;
 
 		Texture2D imgPost = new Texture2D(shareTexture.width, shareTexture.height, TextureFormat.RGB24, false);
@@ -343,6 +344,8 @@ public class SubPanelStageSuccess : SubPanelBasic {
 		imgPost.Apply();
 
 		AndroidSocialGate.StartShareIntent( string.Empty, TextData.instance.GetText("TEXT_SHARE_STAGE"), imgPost, string.Empty );
+		RenderTexture.active = previousActive;
+		Destroy(imgPost);
 
 		AdBrixManager.SendLog ("share_st" + stageNum.ToString (), false);
 	}
