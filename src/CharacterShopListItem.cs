@@ -44,11 +44,11 @@ public class CharacterShopListItem : MonoBehaviour {
 	public void Init( string _charID, Dictionary<string, string> _priceData)
 	{
 		charID = _charID;
-		charName = (string)Util.GetDictionaryValue(_priceData,"NAME");
-		charPrice = (string)Util.GetDictionaryValue(_priceData,"PRICE");		
-		charBonus = (string)Util.GetDictionaryValue(_priceData,"BONUS");
-		charIcon = (string)Util.GetDictionaryValue(_priceData,"ICON");
-		charOrgPrice = (string)Util.GetDictionaryValue(_priceData,"ORG_PRC");
+		charName = Util.GetDictionaryValue(_priceData,"NAME");
+		charPrice = Util.GetDictionaryValue(_priceData,"PRICE");		
+		charBonus = Util.GetDictionaryValue(_priceData,"BONUS");
+		charIcon = Util.GetDictionaryValue(_priceData,"ICON");
+		charOrgPrice = Util.GetDictionaryValue(_priceData,"ORG_PRC");
 		
 		Dictionary<string,string> bonusData = null;
 		if(!string.IsNullOrEmpty(charBonus))

@@ -47,10 +47,10 @@ public class Item : HurdleBase
 	
 	public void ChangeItemNext()
 	{
-		// Cycles only between BIG and BOOSTER: BOOSTER(1)+1 = 2 > 1 wraps to BIG. Any later kind
+		// Cycles only between BIG and BOOSTER: the kind after BOOSTER wraps to BIG. Any later kind
 		// also goes to BIG.
-		this.kind = (KIND)((int)this.kind + 1);
-		if((int)this.kind > 1)
+		this.kind = this.kind + 1;
+		if(this.kind > KIND.BOOSTER)
 		{
 			this.kind = KIND.BIG;
 		}

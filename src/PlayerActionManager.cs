@@ -30,7 +30,7 @@ public class PlayerActionManager : MonoBehaviour
 		// bottom.
 		if(Physics2D.Linecast(rayChecker_Top[0].transform.position, rayChecker_Top[1].transform.position, 1<< LayerMask.NameToLayer("terrain") ))
 		{
-			_approachEdge.Set( (int)_approachEdge | 0x08 );
+			_approachEdge.Set( _approachEdge | 0x08 );
 		}else
 		{
 			// Masking with 0x07 also drops 0x10 and 0x20; both are rewritten further down on every
@@ -42,7 +42,7 @@ public class PlayerActionManager : MonoBehaviour
 		if(Physics2D.Linecast(rayChecker_Bottom[0].transform.position, rayChecker_Bottom[1].transform.position, 1<< LayerMask.NameToLayer("terrain") ) || 
 			Physics2D.Linecast(rayChecker_Bottom[0].transform.position, rayChecker_Bottom[1].transform.position, 1<< LayerMask.NameToLayer("terrain_moving") ))
 		{
-			_approachEdge.Set( (int)_approachEdge | 0x04 );
+			_approachEdge.Set( _approachEdge | 0x04 );
 		}else
 		{
 			_approachEdge.Set( _approachEdge.Get() & 0xFB);
@@ -54,7 +54,7 @@ public class PlayerActionManager : MonoBehaviour
 		{
 			if(Physics2D.Linecast(rayChecker_LeftTop[0].transform.position, rayChecker_LeftTop[1].transform.position, 1<< LayerMask.NameToLayer("terrain") ))
 			{
-				_approachEdge.Set( (int)_approachEdge | 0x02 );
+				_approachEdge.Set( _approachEdge | 0x02 );
 			}else
 			{
 				_approachEdge.Set( _approachEdge.Get() & 0xFD );
@@ -62,7 +62,7 @@ public class PlayerActionManager : MonoBehaviour
 
 			if(Physics2D.Linecast(rayChecker_LeftBot[0].transform.position, rayChecker_LeftBot[1].transform.position, 1<< LayerMask.NameToLayer("terrain") ))
 			{
-				_approachEdge.Set( (int)_approachEdge | 0x20 );
+				_approachEdge.Set( _approachEdge | 0x20 );
 			}else
 			{
 				_approachEdge.Set( _approachEdge.Get() & 0xDF );

@@ -423,7 +423,7 @@ public class StageManager : MonoBehaviour
 	}
 	
 	public int GetGettingStarNum() {
-		return (int)_gettingStartNum;	
+		return _gettingStartNum;	
 	}
 	
 	/// <summary>
@@ -432,10 +432,10 @@ public class StageManager : MonoBehaviour
 	/// </summary>
 	public float GetClearGradeValue() {
 		if( _gettingStartNum >= _starScoreGrade5 ) return 1;
-		else if( _gettingStartNum >= _starScoreGrade4 ) return 0.75f + (float)((int)_gettingStartNum - (int)_starScoreGrade4) / (float)((int)_starScoreGrade5 - (int)_starScoreGrade4) * (1 - 0.75f);
-		else if( _gettingStartNum >= _starScoreGrade3 ) return 0.5f + (float)((int)_gettingStartNum - (int)_starScoreGrade3) / (float)((int)_starScoreGrade4 - (int)_starScoreGrade3) * (0.75f - 0.5f);
-		else if( _gettingStartNum >= _starScoreGrade2 ) return 0.25f + (float)((int)_gettingStartNum - (int)_starScoreGrade2) / (float)((int)_starScoreGrade3 - (int)_starScoreGrade2) * (0.5f - 0.25f);
-		else if( _gettingStartNum >= _starScoreGrade1 ) return 0f + (float)((int)_gettingStartNum - (int)_starScoreGrade1) / (float)((int)_starScoreGrade2 -(int)_starScoreGrade1) * (0.25f - 0f);
+		else if( _gettingStartNum >= _starScoreGrade4 ) return 0.75f + (float)(_gettingStartNum - _starScoreGrade4) / (float)(_starScoreGrade5 - _starScoreGrade4) * (1 - 0.75f);
+		else if( _gettingStartNum >= _starScoreGrade3 ) return 0.5f + (float)(_gettingStartNum - _starScoreGrade3) / (float)(_starScoreGrade4 - _starScoreGrade3) * (0.75f - 0.5f);
+		else if( _gettingStartNum >= _starScoreGrade2 ) return 0.25f + (float)(_gettingStartNum - _starScoreGrade2) / (float)(_starScoreGrade3 - _starScoreGrade2) * (0.5f - 0.25f);
+		else if( _gettingStartNum >= _starScoreGrade1 ) return 0f + (float)(_gettingStartNum - _starScoreGrade1) / (float)(_starScoreGrade2 -_starScoreGrade1) * (0.25f - 0f);
 		// Reached only for a negative star count.
 		return 0; 
 	}

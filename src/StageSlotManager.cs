@@ -108,7 +108,7 @@ public class StageSlotManager : MonoBehaviour
 		if( i < GAME_DATA.stageRatings.Length )
 		{
 			int index = i % GAME_DATA.MAX_SLOT_PER_WORLD;
-			stageRating = int.Parse(GAME_DATA.getStageRating(i+1).ToString());
+			stageRating = GAME_DATA.getStageRating(i+1);
 			// A rated stage is playable if it has a rating above zero or is the head stage.
 			normalStageSlots[index].InitSlotStage( i+1, stageRating, ((stageRating > 0)||(GAME_DATA.headStage==i+1)) );
 		}

@@ -833,7 +833,7 @@ public class StandaloneManager : MonoBehaviour
 	}
 
 	public int GetPlayCount() {
-		return (int)ObscuredPrefs.GetInt("PLAY_COUNT");
+		return ObscuredPrefs.GetInt("PLAY_COUNT");
 	}
 
 	public void SetHeadStage(int stageNum_p) {
@@ -879,7 +879,7 @@ public class StandaloneManager : MonoBehaviour
 			costume = costumeCode_p;
 			GAME_DATA.selectedCostume = costume;
 			
-			switch(costume.ToString().Substring(0, 5)) {
+			switch(costume.Substring(0, 5)) {
 				case "CSTM1":
 					GAME_DATA.gameOptions["USING_CHAR"] = "CHAR1";
 					break;
@@ -991,7 +991,7 @@ public class StandaloneManager : MonoBehaviour
 
 	private bool IsFirstClear(int stageNum_p, int clearGrade_p) {
 
-		if((int)stageRatings[stageNum_p-1] == 0 && stageRatings[stageNum_p-1] < clearGrade_p) {
+		if(stageRatings[stageNum_p-1] == 0 && stageRatings[stageNum_p-1] < clearGrade_p) {
 			return true;
 		}
 		return false;
@@ -1006,11 +1006,11 @@ public class StandaloneManager : MonoBehaviour
 	}
 
 	public int GetStageRating(int stageNum_p) {
-		return (int)stageRatings[stageNum_p-1];
+		return stageRatings[stageNum_p-1];
 	}
 
 	public bool IsCleardStage(int stageNum_p) {
-		return (int)stageRatings[stageNum_p-1] > 0;
+		return stageRatings[stageNum_p-1] > 0;
 	}
 
 	public bool IsOpenableStage(int stageNum_p) {
@@ -1447,13 +1447,13 @@ public class StandaloneManager : MonoBehaviour
 			}
 		} else {			
 			if(string.IsNullOrEmpty(nickName)) {
-				SetPush(TextData.instance.GetText("PUSH_1_DAY"), (double)(60 * 60 * 24));
-				SetPush(TextData.instance.GetText("PUSH_3_DAY"), (double)(60 * 60 * 24 * 3));
-				SetPush(TextData.instance.GetText("PUSH_7_DAY"), (double)(60 * 60 * 24 * 7));
+				SetPush(TextData.instance.GetText("PUSH_1_DAY"), 60 * 60 * 24);
+				SetPush(TextData.instance.GetText("PUSH_3_DAY"), 60 * 60 * 24 * 3);
+				SetPush(TextData.instance.GetText("PUSH_7_DAY"), 60 * 60 * 24 * 7);
 			} else {
-				SetPush(TextData.instance.GetText("PUSH_1_DAY_NAME", nickName), (double)(60 * 60 * 24));
-				SetPush(TextData.instance.GetText("PUSH_3_DAY_NAME", nickName), (double)(60 * 60 * 24 * 3));
-				SetPush(TextData.instance.GetText("PUSH_7_DAY_NAME", nickName), (double)(60 * 60 * 24 * 7));
+				SetPush(TextData.instance.GetText("PUSH_1_DAY_NAME", nickName), 60 * 60 * 24);
+				SetPush(TextData.instance.GetText("PUSH_3_DAY_NAME", nickName), 60 * 60 * 24 * 3);
+				SetPush(TextData.instance.GetText("PUSH_7_DAY_NAME", nickName), 60 * 60 * 24 * 7);
 			}
 		}
 	}

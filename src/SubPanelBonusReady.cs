@@ -19,7 +19,7 @@ public class SubPanelBonusReady : SubPanelBasic {
 	public static SubPanelBonusReady GetInstace() {
 		if (instance == null) {
 			if (resourceData == null) {
-				resourceData = Resources.Load("panels/SubPanelBonusReady", typeof(SubPanelBonusReady)) as Object;
+				resourceData = Resources.Load("panels/SubPanelBonusReady", typeof(SubPanelBonusReady));
 			}
 			instance = Instantiate(resourceData) as SubPanelBonusReady;
 		}

@@ -47,7 +47,7 @@ public class SubPanelStageSuccess : SubPanelBasic {
 	public static SubPanelStageSuccess GetInstace() {
 		if (instance == null) {
 			if (resourceData == null) {
-				resourceData = Resources.Load("panels/SubPanelNormalSuccess", typeof(SubPanelStageSuccess)) as Object;
+				resourceData = Resources.Load("panels/SubPanelNormalSuccess", typeof(SubPanelStageSuccess));
 			}
 			instance = Instantiate(resourceData) as SubPanelStageSuccess;
 		}

@@ -147,7 +147,7 @@ public class FlowTests : GameTest
 
 		Click("btnOk");
 		Engine.Run(2f);
-		Assert.Equal(0, (int)ObscuredPrefs.GetInt("GOLD"));
+		Assert.Equal(0, ObscuredPrefs.GetInt("GOLD"));
 		Assert.Equal("stageselect", Application.loadedLevelName);
 		// the map shows the emptied save, not the progress still held in memory
 		Assert.Equal("0", GameObject.Find("labelGold").GetComponent<UILabel>().text);

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public string text { get; private set; } = "";
 		public Texture2D texture { get { return new Texture2D(1, 1, TextureFormat.RGB24, false) { name = url }; } }
-		public WWW(string url) : this(url, (WWWForm)null) { }
+		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form) {
 			this.url = url;
 			try {
