@@ -5,8 +5,7 @@ public class ImmersiveModeScene : MonoBehaviour
 {
     private void Start()
     {
-        var immersiveMode = SA.Common.Pattern.Singleton<ImmersiveMode>.instance;
-        immersiveMode.EnableImmersiveMode();
+        SA.Common.Pattern.Singleton<ImmersiveMode>.instance.EnableImmersiveMode();
 
         StartCoroutine("GoLoadingScene");
     }

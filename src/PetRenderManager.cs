@@ -41,17 +41,15 @@ public class PetRenderManager : MonoBehaviour {
 	public Rect GetPetTextureRect( string petID ) {
 		int _orderNum = LoadPetTexture(petID);
 		// For slot 10, column 10%8=2 and row 1 give Rect(0.25, 0.125, 0.125, 0.1) on the sheet.
-		Rect vec = new Rect((_orderNum%MAX_CELL_V) * pos_offset_x, ((int)(_orderNum / MAX_CELL_H))*pos_offset_x, pos_offset_x, pos_offset_y);
-		return vec;
+		return new Rect((_orderNum%MAX_CELL_V) * pos_offset_x, ((int)(_orderNum / MAX_CELL_H))*pos_offset_x, pos_offset_x, pos_offset_y);
 	}
 
 
 	public int LoadPetTexture(string petID) {
 		if(IsLoadedPet(petID)) {
-			PetRenderObject _petObj = petListDic[petID];
 			// The slot is addedOrder modulo 64, the cells of the 8x8 grid, so two pets whose orders
 			// differ by 64 share one cell.
-			return _petObj.addedOrder%MAX_ANIM_OBJ;
+			return petListDic[petID].addedOrder%MAX_ANIM_OBJ;
 		}
 
 		PetRenderObject newPet = new PetRenderObject();

@@ -194,8 +194,7 @@ public class StageManager : MonoBehaviour
 	
 	public void LoadGameStartTransitionFromResource() 
 	{
-	 	UnityEngine.Object resObj = Resources.Load( "Transition_StartGame" , typeof( EMTransition ) );
-		startTransition = GameObject.Instantiate( resObj ) as EMTransition;
+		startTransition = GameObject.Instantiate( Resources.Load( "Transition_StartGame" , typeof( EMTransition ) ) ) as EMTransition;
 	}
 	
 	public void LoadGameSoundFromResource() 

@@ -58,11 +58,9 @@ public class StageSlotManager : MonoBehaviour
 	/// </summary>
 	public void InitNormalStageSlots()
 	{
-		int loopCount = 0;
 		for (int i = 0; i < GAME_DATA.MAX_SLOT_PER_WORLD; ++i) {
-			loopCount = i;
-			normalStageSlots[i].SetStageNumInSlot(loopCount + 1 + GAME_DATA.nCurrentAreaInWorldMap * GAME_DATA.MAX_SLOT_PER_WORLD);
-			normalStageSlots[i].SetStageNum(loopCount + 1 + GAME_DATA.nCurrentAreaInWorldMap * GAME_DATA.MAX_SLOT_PER_WORLD);
+			normalStageSlots[i].SetStageNumInSlot(i + 1 + GAME_DATA.nCurrentAreaInWorldMap * GAME_DATA.MAX_SLOT_PER_WORLD);
+			normalStageSlots[i].SetStageNum(i + 1 + GAME_DATA.nCurrentAreaInWorldMap * GAME_DATA.MAX_SLOT_PER_WORLD);
 		}
 	}
 

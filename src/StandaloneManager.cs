@@ -744,7 +744,6 @@ public class StandaloneManager : MonoBehaviour
 		GAME_DATA.setLockInfoAndRateAndExtraStageData(headStage, headStageInfo , stageRating, null);
 
 		GAME_DATA.friendDatas = new Dictionary<string,P_FriendData>();
-		GAME_DATA.friendDatas = new Dictionary<string,P_FriendData>();
 		GAME_DATA.ParsePriceList(GetStandAlonePriceData());
 		GAME_DATA.ParseMyPriceDic(GetStandAlonePriceData());
 		GAME_DATA.gameOptions = new Dictionary<string,string>();
@@ -918,14 +917,11 @@ public class StandaloneManager : MonoBehaviour
 		GAME_DATA.isFirstClear = isFirstClear;
 		bool isNew = IsNewGradeClear(stageNum_p, clearGrade_p);
 
-		int oldTotalStar = GAME_DATA.getTotalStar();
-
 		GAME_DATA.isAreaClear = false;
 		GAME_DATA.isAreaPerfectClear = false;
 
 		SetStageInfo(stageNum_p, clearGrade_p);
 		
-		int newTotalStar = GAME_DATA.getTotalStar();
 
 
 		if(isNew) {
@@ -1099,7 +1095,6 @@ public class StandaloneManager : MonoBehaviour
 
 		GAME_DATA.stageInfo = GAME_DATA.headStageInfo;
 
-		string stageTypeCode = string.Empty;
 		const string stageTypeNotation = "STORY";
 
 		if (stageTypeNotation == "BONUS")

@@ -87,8 +87,7 @@ public class SubPanelBonusReady : SubPanelBasic {
 					
 					if (GAME_DATA.myPetManager.GetSelectedPet() != null) {
 						petTexture.gameObject.SetActive(true);
-						Rect _petRect = PetRenderManager.instance.GetPetTextureRect(GAME_DATA.myPetManager.GetSelectedPet().pid.ID);
-						petTexture.uvRect = _petRect;
+						petTexture.uvRect = PetRenderManager.instance.GetPetTextureRect(GAME_DATA.myPetManager.GetSelectedPet().pid.ID);
 					}
 				}
 			}

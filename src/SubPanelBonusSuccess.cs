@@ -81,8 +81,7 @@ public class SubPanelBonusSuccess : SubPanelBasic {
 			petTexture.gameObject.SetActive(false);
 			if(GAME_DATA.myPetManager.GetSelectedPet() != null) {
 				petTexture.gameObject.SetActive(true);
-				Rect _pTexRect = PetRenderManager.instance.GetPetTextureRect(GAME_DATA.myPetManager.GetSelectedPet().pid.ID);
-				petTexture.uvRect = _pTexRect;
+				petTexture.uvRect = PetRenderManager.instance.GetPetTextureRect(GAME_DATA.myPetManager.GetSelectedPet().pid.ID);
 			}
 		}
 	}

@@ -178,7 +178,6 @@ public class SubPanelLockedStage : SubPanelBasic
 					{
 						LockSlot[i].SetActive( false );
 						UnlockSlot[i].SetActive( true );
-						string profileStr = friendKeyList[i];
 					}
 					else {
 						LockSlot[i].SetActive (true);

@@ -202,8 +202,7 @@ public class SubPanelShop : SubPanelBasic {
     //상점 시작하기
     public static void OpenShop_GOLD()
     {
-        SubPanelShop popup = SubPanelShop.GetInstace();
-        popup.ShowPanel();
+        SubPanelShop.GetInstace().ShowPanel();
     }
 
 }

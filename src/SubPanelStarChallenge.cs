@@ -39,7 +39,6 @@ public class SubPanelStarChallenge : SubPanelBasic
 
 	public void Init()
 	{
-		var playChar = GAME_DATA.gameOptions["USING_CHAR"];
 		sprMyChar.spriteName = Util.getCharSpriteIcon();
 	}
 	

@@ -114,8 +114,7 @@ public class SubPanelSummonFusionComplete : SubPanelBasic {
 		}
 
 		// Shows this pet's region of the texture from PetRenderManager through its UV rect.
-		Rect r = PetRenderManager.instance.GetPetTextureRect(myPid.pid.ID);
-		petAnimTexture.uvRect = r; 
+		petAnimTexture.uvRect = PetRenderManager.instance.GetPetTextureRect(myPid.pid.ID);
 
 	}
 	

@@ -37,11 +37,10 @@ public class SubPanelsManager : MonoBehaviour
 		SubPanelStageFail.Hide();
 		SubPanelStarChallenge.Hide();
 		
-		float height = -2000f;
 		if( panelStageReady != null ) {
 			panelStageReady.hidePanel();
 			// Moved off screen to x = -2000 in addition to hidePanel.
-			panelStageReady.transform.localPosition = new Vector3( height, 0, 0 );
+			panelStageReady.transform.localPosition = new Vector3( -2000f, 0, 0 );
 		}
 	}
 

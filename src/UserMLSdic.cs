@@ -77,8 +77,7 @@ public class UserMLSdic : MonoBehaviour
 			return 0;
 		}
 		
-		Dictionary<string, int> dic = new Dictionary<string, int>();
-		dic = userTimeDic[userID];
+		Dictionary<string, int> dic = userTimeDic[userID];
 		if( dic.ContainsKey(strIndex) ) {
 			return dic[strIndex];
 		}
