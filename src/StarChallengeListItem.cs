@@ -16,7 +16,7 @@ public class StarChallengeListItem : BaseContentItem {
 		LabelStageNum.text = data.stage.ToString();
 		// Stars 1..5 map to indices 0..4, so both arrays need five entries; rating 3 lights
 		// star[0..2] and shows star_dis[3..4].
-		for( var i = 1 ; i <= 5 ; i++ )
+		for( var i = 1 ; i <= GAME_DATA.MAX_STAR_PER_STAGE ; i++ )
 		{
 			if( i <= data.rating )
 			{

@@ -156,7 +156,7 @@ public class SubPanelShop : SubPanelBasic {
 
         // Slot 2 is the free ad-reward item worth 300 gold. Both its id and its price are "FREE".
         items[2].init("FREE",
-            300.ToString(),
+            StandaloneManager.AD_REWARD_GOLD.ToString(),
             "FREE",
             TextData.instance.GetText("BTN_ADS"));
 

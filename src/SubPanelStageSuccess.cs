@@ -435,14 +435,14 @@ public class SubPanelStageSuccess : SubPanelBasic {
 	/// loading ends, scaled 0.8/0.9/1.0/0.9/0.8 outward from the centre.
 	/// </summary>
 	IEnumerator StarAni() {
-		if (PlayerInfo.lastPlayGrade < 5) {
+		if (PlayerInfo.lastPlayGrade < GAME_DATA.MAX_STAR_PER_STAGE) {
 			labelText.text = TextData.instance.GetText("STAGE_COMPLETE_ADVICE");
 		}
 		else {
 			labelText.text = string.Empty;
 		}
 
-		for (int i=0; i<5; i++)	{
+		for (int i=0; i<GAME_DATA.MAX_STAR_PER_STAGE; i++)	{
 			stars[i].SetActive(false);
 		}
 		// 로딩 대기..

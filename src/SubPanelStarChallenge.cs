@@ -65,7 +65,7 @@ public class SubPanelStarChallenge : SubPanelBasic
 			int rating = GAME_DATA.getStageRating(i+1);
 			
 			// Only stages under five stars are listed, so a fully starred stage drops out.
-			if( rating < 5 )
+			if( rating < GAME_DATA.MAX_STAR_PER_STAGE )
 			{				
 				var data = new StarChallengeData();
 				data.stage = i+1;
@@ -83,7 +83,7 @@ public class SubPanelStarChallenge : SubPanelBasic
 	{
 		labelMyNickName.text = string.Empty;
 		// Shown against five stars per reached stage, e.g. headStage 12 gives "total/60".
-		labelNumOfStar.text = GAME_DATA.getTotalStar().ToString() + "/" + ( GAME_DATA.headStage * 5 ).ToString();
+		labelNumOfStar.text = GAME_DATA.getTotalStar().ToString() + "/" + ( GAME_DATA.headStage * GAME_DATA.MAX_STAR_PER_STAGE ).ToString();
 		labelStageNum.text = GAME_DATA.headStage.ToString ();
 	}
 	
