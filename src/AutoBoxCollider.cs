@@ -7,7 +7,7 @@ public class AutoBoxCollider : MonoBehaviour
 		Rigidbody rb = GetComponent<Rigidbody>();
 		
         // Read the Z rotation lock before the 3D body is destroyed.
-        bool hasDepthLock = rb != null && (rb.constraints & RigidbodyConstraints.FreezeRotationZ) > 0;
+        bool hasZRotationLock = rb != null && (rb.constraints & RigidbodyConstraints.FreezeRotationZ) > 0;
 
         // Removed at once rather than deferred, since Unity refuses 2D physics components while 3D
         // ones remain.
@@ -37,7 +37,7 @@ public class AutoBoxCollider : MonoBehaviour
 		if(rb2 == null)
 			rb2 = gameObject.AddComponent<Rigidbody2D>();
 
-        if (hasDepthLock)
+        if (hasZRotationLock)
             rb2.fixedAngle = true;
 		
 		Destroy(this);

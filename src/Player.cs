@@ -246,10 +246,10 @@ public class Player : MonoBehaviour
 	void Move( float dx_p, float dy_p )
 	{
 		_isGrounded = false;
-		int num = 1 + (int)( System.Math.Max( System.Math.Abs( dx_p ), System.Math.Abs( dy_p ) ) / STEP );
-		dx_p /= num;
-		dy_p /= num;
-		for( int ii = 0 ; ii < num ; ii ++ )
+		int steps = 1 + (int)( System.Math.Max( System.Math.Abs( dx_p ), System.Math.Abs( dy_p ) ) / STEP );
+		dx_p /= steps;
+		dy_p /= steps;
+		for( int ii = 0 ; ii < steps ; ii ++ )
 		{
 			_pam.UpdateStatus( _dir );
 			if( dy_p <= 0 && _pam.IsTangentBottom() )

@@ -89,7 +89,7 @@ public class StageSelectSceneManager : MonoBehaviour
 	{
 		sprBg.spriteName = "bg_area" + (GAME_DATA.nCurrentAreaInWorldMap + 1);
 		stageSlotManager.InitNormalStageSlots();
-		stageSlotManager.NormalStagesInitCoroutine();
+		stageSlotManager.NormalStagesInit();
 		stageSlotManager.InitAreaRoads();
 		refreshCharacterLocation();
 		InitScrollPos();

@@ -65,7 +65,7 @@ public class StageSlotManager : MonoBehaviour
 	}
 
 
-	public void NormalStagesInitCoroutine()
+	public void NormalStagesInit()
 	{
 		Debug.Log (" initStageSlots======================");
 		// Null ratings are treated as no stage played, with stage 1 as the head stage.

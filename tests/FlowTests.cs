@@ -50,7 +50,7 @@ public class FlowTests : GameTest
 		// the second area's map with ratings that end before it, then with every stage unlocked
 		GAME_DATA.nCurrentAreaInWorldMap = 1;
 		GAME_DATA.stageRatings = new string('5', 30);
-		StageSlotManager.instance.NormalStagesInitCoroutine();
+		StageSlotManager.instance.NormalStagesInit();
 		Assert.Equal(new[] { 31, 32 }, new[] { Slot(1).stageNum, Slot(2).stageNum });
 		Assert.Equal(new[] { "btn_stage_open", "btn_stage_lock" }, new[] { Slot(1).sprSlot.spriteName, Slot(2).sprSlot.spriteName });
 		GAME_DATA.stageRatings += "4";
