@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // One character of the catalogue prefab "CharInfoDatas" (a child per character). Its HP and SKILL
-// values are placeholders: the code gives none.
+// values are placeholders.
 public class CharInfoData : MonoBehaviour {
 
 	public string ID;

@@ -1,4 +1,4 @@
-// Per-stage damage settings; the stage data holds none yet.
+// Per-stage damage settings; the stage data holds none.
 public class StageDamageData
 {
 }

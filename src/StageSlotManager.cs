@@ -17,7 +17,7 @@ public class StageSlotManager : MonoBehaviour
 	public UISelectStageSlot getStageSlot(int nStage)
 	{
 
-		// Maps a one-based stage number to a slot in its world. With 60 slots per world, stage 61
+		// Maps a one-based stage number to a slot in its world. With 30 slots per world, stage 61
 		// goes to slot 0. Stage 120 gives -1, so it falls back to the last slot, as does any index
 		// past the end.
 		int index = (nStage % GAME_DATA.MAX_SLOT_PER_WORLD)-1;

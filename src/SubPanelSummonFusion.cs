@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // Merging: the target pet and a partner slot; the slot opens the partner list, merging plays the
-// PET_COMBINE effect. No merge rule is known, so the pets' data stays as it is.
+// PET_COMBINE effect. Merging leaves the pets' data as it is.
 public class SubPanelSummonFusion : SubPanelBasic {
 
 	public GameObject btnClose;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // Training: shows the pet; start plays the PET_ENFORCE effect, which ends on the result panel of the
-// same pet. No training rule is known, so the pet's data stays as it is.
+// same pet. Training leaves the pet's data as it is.
 public class SubPanelSummonStrengthen : SubPanelBasic {
 
 	public GameObject btnClose;
