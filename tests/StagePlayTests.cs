@@ -19,7 +19,7 @@ public class StagePlayTests : GameTest
 	static float Top() { float top = 0; for(int i = 0; i < 20; i++) { Engine.Step(); top = Math.Max(top, P.y); } return top; }
 
 	// a trigger box reporting to its hurdle
-	static string C(string type_p, float w_p, float h_p, float x_p = 0, float y_p = 0, string name_p = "col")
+	static string TriggerBox(string type_p, float w_p, float h_p, float x_p = 0, float y_p = 0, string name_p = "col")
 	{
 		return $",'+{name_p}':{{'type':'FieldCollider','components':['BoxCollider2D'],'isTrigger':true,'hitType':'{type_p}','size':[{w_p},{h_p}],'position':[{x_p},{y_p}]}}";
 	}
@@ -35,10 +35,10 @@ public class StagePlayTests : GameTest
 
 	static void Item(string kind_p, float x_p)
 	{
-		Put("Item", $",'kind':'{kind_p}','sec':5,'itemBody':{{}},'sr':{{'type':'SpriteRenderer'}},'items':['a','b','c','d','e'],'eff':{{'type':'EffectLoader'}}" + C("HIT", 1, 1, 0, .5f), x_p);
+		Put("Item", $",'kind':'{kind_p}','sec':5,'itemBody':{{}},'sr':{{'type':'SpriteRenderer'}},'items':['a','b','c','d','e'],'eff':{{'type':'EffectLoader'}}" + TriggerBox("HIT", 1, 1, 0, .5f), x_p);
 	}
 
-	static GameObject FireBall(float x_p) { return Put("FireBall", ",'eff':{'type':'EffectLoader'}" + C("HIT", 1, 1, 0, .5f) + C("START", 1, 6, -4, 0, "start"), x_p); }
+	static GameObject FireBall(float x_p) { return Put("FireBall", ",'eff':{'type':'EffectLoader'}" + TriggerBox("HIT", 1, 1, 0, .5f) + TriggerBox("START", 1, 6, -4, 0, "start"), x_p); }
 
 	const string CROW = ",'skelAni':{'type':'SkeletonAnimation'},'skelAni2':{'type':'SkeletonAnimation'},'aniBody':{},'aniBody2':{'active':false,'components':['Rigidbody2D']},'bodyRB':'aniBody2','treasureBody':{'active':false,'components':['Rigidbody2D']},'treasureRB':'treasureBody','mapBody':{'active':false,'components':['Rigidbody2D']},'mapRB':'mapBody','particle':{'type':'ParticleSystem'}";
 
@@ -153,9 +153,9 @@ public class StagePlayTests : GameTest
 		Item("LIFE", 2);
 		Item("BOOSTER", 4);
 		Item("MAGNET", 6);
-		GameObject star = Put("Item_Star", ",'itemBody':{}" + C("HIT", .8f, .8f), 14, 4);
+		GameObject star = Put("Item_Star", ",'itemBody':{}" + TriggerBox("HIT", .8f, .8f), 14, 4);
 		GameObject ball = FireBall(24);
-		Put("ItemRemoveZone", C("HIT", 1, 6), 30);
+		Put("ItemRemoveZone", TriggerBox("HIT", 1, 6), 30);
 		Touch();
 		Engine.Run(.8f);
 		Assert.Equal(new[] { "01", "01" }, Hearts());
@@ -178,8 +178,8 @@ public class StagePlayTests : GameTest
 	{
 		Play();
 		Item("LIFE", 2);
-		GameObject ice = Put("IceVolt", ",'aniBody':{},'skelAni':{'type':'SkeletonAnimation'},'eff':{'type':'EffectLoader'},'trigger':'start'" + C("HIT", 1, 2, 0, 1) + C("START", 1, 6, -4, 0, "start"), 12);
-		Put("CustomObject", C("HIT", 1, 2, 0, 1), 40);
+		GameObject ice = Put("IceVolt", ",'aniBody':{},'skelAni':{'type':'SkeletonAnimation'},'eff':{'type':'EffectLoader'},'trigger':'start'" + TriggerBox("HIT", 1, 2, 0, 1) + TriggerBox("START", 1, 6, -4, 0, "start"), 12);
+		Put("CustomObject", TriggerBox("HIT", 1, 2, 0, 1), 40);
 		Touch();
 		RunUntil(() => P.x > 8.5f);
 		Assert.True(On(ice.GetComponent<IceVolt>().aniBody));
@@ -228,13 +228,13 @@ public class StagePlayTests : GameTest
 	public void DoorsOpenLaddersAreClimbedWhileHeldRappelsCarryAndFlipGuidesTurn()
 	{
 		Play();
-		GameObject door = Put("FootHoldDoor", ",'pnlFootHold':{},'pnlWall':{'components':['BoxCollider2D'],'layer':'terrain','size':[1,4],'position':[2,2]}" + C("HIT", 1, 4), 4);
+		GameObject door = Put("FootHoldDoor", ",'pnlFootHold':{},'pnlWall':{'components':['BoxCollider2D'],'layer':'terrain','size':[1,4],'position':[2,2]}" + TriggerBox("HIT", 1, 4), 4);
 		// two boxes of one ladder: the second enter is refused, both exits count, the count stays at none
-		Put("Ladder", C("HIT", 1, 6, 0, 3) + C("HIT", 1, 6, 0, 3, "col2"), 10);
-		Put("Ladder", C("HIT", 1, 6, 0, 3), 19);
+		Put("Ladder", TriggerBox("HIT", 1, 6, 0, 3) + TriggerBox("HIT", 1, 6, 0, 3, "col2"), 10);
+		Put("Ladder", TriggerBox("HIT", 1, 6, 0, 3), 19);
 		Put("BoxCollider2D", ",'layer':'terrain','size':[1,5]", 20, 2.5f);
-		Rappel rappel = Put("Rappel", ",'objPos0':{'position':[0,4]},'objPos1':{'position':[12,2]},'objPosWire0':{},'objPosWire1':{},'wireSprite':{'type':'tk2dTiledSprite'},'wireHolderSprite0':{},'wireHolderSprite1':{}" + C("HIT", 12, 1, 6, 2), 24).GetComponent<Rappel>();
-		Put("FlipGuide", ",'dir':'LEFT'" + C("HIT", 1, 4), 40);
+		Rappel rappel = Put("Rappel", ",'objPos0':{'position':[0,4]},'objPos1':{'position':[12,2]},'objPosWire0':{},'objPosWire1':{},'wireSprite':{'type':'tk2dTiledSprite'},'wireHolderSprite0':{},'wireHolderSprite1':{}" + TriggerBox("HIT", 12, 1, 6, 2), 24).GetComponent<Rappel>();
+		Put("FlipGuide", ",'dir':'LEFT'" + TriggerBox("HIT", 1, 4), 40);
 		Touch();
 		Engine.Run(2.5f);
 		Assert.False(On(door.GetComponent<FootHoldDoor>().pnlWall));
@@ -256,8 +256,8 @@ public class StagePlayTests : GameTest
 	public void ALockZoneIgnoresTouchesUntilLeftAndGravityZonesPairEnterWithExit()
 	{
 		Play();
-		Put("ControllLockZone", C("HIT", 6, 6, 0, 3), 6);
-		GameObject zone = Put("GravityAccelerator", C("HIT", 10, 6, 0, 3), 20);
+		Put("ControllLockZone", TriggerBox("HIT", 6, 6, 0, 3), 6);
+		GameObject zone = Put("GravityAccelerator", TriggerBox("HIT", 10, 6, 0, 3), 20);
 		Touch();
 		Engine.Run(.5f);
 		Touch();
@@ -277,7 +277,7 @@ public class StagePlayTests : GameTest
 	public void ACustomObjectDropsOnItsTriggerAndTheCrowIsCaught()
 	{
 		Play();
-		GameObject rock = Put("CustomObject", ",'components':['Rigidbody2D'],'isKinematic':true,'rb':'.','core':{'type':'FieldGravityCore'},'isExistTrigger':true,'trigger':'start'" + C("START", 1, 20, -4, -8, "start"), 14, 8);
+		GameObject rock = Put("CustomObject", ",'components':['Rigidbody2D'],'isKinematic':true,'rb':'.','core':{'type':'FieldGravityCore'},'isExistTrigger':true,'trigger':'start'" + TriggerBox("START", 1, 20, -4, -8, "start"), 14, 8);
 		Crow crow = Put("Crow", CROW + ",'components':['BoxCollider2D'],'isTrigger':true,'size':[1,1]", 20, 2).GetComponent<Crow>();
 		// a crow without a map
 		Crow bare = Put("Crow", CROW.Replace(",'mapBody':{'active':false,'components':['Rigidbody2D']},'mapRB':'mapBody'", "") + ",'components':['BoxCollider2D'],'isTrigger':true,'size':[1,1]", 30, 1).GetComponent<Crow>();
@@ -344,7 +344,7 @@ public class StagePlayTests : GameTest
 	public void TheTutorialEndStopsTheRunnerShowsTheMapAndLeaves()
 	{
 		Play();
-		Put("EndZone_Tutorial", C("END", 1, 6), 6);
+		Put("EndZone_Tutorial", TriggerBox("END", 1, 6), 6);
 		Crow crow = Put("Crow", CROW, -10, 6).GetComponent<Crow>();
 		Touch();
 		RunUntil(() => P.isComplete_tutorial);
